@@ -1,0 +1,157 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CrossPromoBanner : MonoBehaviour
+{
+    public bool showOnStart;    
+    public bool onceShow;
+    public float delay;
+    public bool removeThisApp;
+    public string bannerServerURL;
+    protected string bannerAppURL;
+    public Image uiBannerImg;
+
+    public List<CrossGame> tempBase = new List<CrossGame>();
+
+    public struct CrossGame
+    {
+        public string img;
+        public string bundle;
+        public string iosId;
+
+        public CrossGame(string _img, string _bundle, string _iosId = "")
+        {
+            img = _img;
+            bundle = _bundle;
+            iosId = _iosId;
+        }
+
+        public string GetUrl()
+        {
+            string str = string.Empty;
+
+            str = string.Format("market://details?id={0}", bundle);
+
+            return str;
+        }
+    }
+
+    protected Canvas CanvasBanner
+    {
+        get
+        {
+            return transform.GetComponentInParent<Canvas>();
+        }
+    }
+
+    void Start()
+    {
+        bool avail = true;
+        if (CrossPromoData.isCrossShowed && onceShow)
+        {
+            avail = false;
+        }
+        else if (onceShow)
+        {
+            CrossPromoData.isCrossShowed = true;
+        }
+        if (showOnStart && avail)
+        {
+            Show();
+        }
+        else
+        {
+            delay = -1f;
+        }
+    }
+
+    public void Show()
+    {
+        StartCoroutine("ShowBanner");
+    }
+
+    IEnumerator ShowBanner()
+    {
+        string platform = "Default";
+
+        platform = "android";
+
+        yield return new WaitForSeconds(delay > 0 ? delay : 0.15f);
+
+        string url = string.Empty;
+        url += string.Format(bannerServerURL, GetCompanyName(), platform);
+        
+        WWW wwwText = new WWW(url);
+        yield return wwwText;
+        if (wwwText.text == string.Empty)
+            yield break;
+        else
+        {
+            Init(wwwText.text);
+
+            int selectId = Random.Range(0, tempBase.Count);
+            WWW www = new WWW(tempBase[selectId].img);
+            yield return www;
+
+            Texture2D texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
+            www.LoadImageIntoTexture(texture);
+
+            uiBannerImg.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2));
+
+            CanvasBanner.enabled = true;
+
+            bannerAppURL = tempBase[selectId].GetUrl();
+        }
+    }
+
+    public void BtnBanner()
+    {
+        Debug.Log("OPEN " + bannerAppURL);
+        Application.OpenURL(bannerAppURL);
+        CanvasBanner.enabled = false;
+    }
+    
+    private void Init(string _txtFile)
+    {
+        tempBase = new List<CrossGame>();
+        
+        string[] temp1 = _txtFile.Split(new string[] { "\r", "\n" }, System.StringSplitOptions.None);
+        for (int i = 0; i < temp1.Length; i++)
+        {
+            if (temp1[i] != string.Empty)
+            {
+                string[] temp = temp1[i].Split(new char[] { ';', ',' });
+                tempBase.Add(new CrossGame(temp[0], temp[1], temp.Length > 2 ? temp[2] : string.Empty));
+            }
+        }
+
+        RemoveThis();
+    }
+    
+    private void RemoveThis()
+    {
+        if (removeThisApp)
+        {
+            string currBundle = Application.identifier.ToLower();
+
+            for (int i = 0; i < tempBase.Count; i++)
+                if (tempBase[i].bundle.Equals(currBundle))
+                {
+                    tempBase.Remove(tempBase[i]);
+                    break;
+                }
+        }
+    }
+
+    public string GetCompanyName()
+    {
+        return Application.identifier.Split('.')[1];
+    }
+}
+
+public static class CrossPromoData
+{
+    public static bool isCrossShowed = false;
+}
