@@ -154,11 +154,11 @@ public class CarAI : MonoBehaviour
         }
         else
         {
-            if (doesActions && curNode.GetComponent<WaypointNew>().actionNode)
+            if (doesActions && curNode.GetComponent<Waypoint>().actionNode)
             {
                 StartCoroutine(DoAction());
             }
-            if (curNode.GetComponent<WaypointNew>().trafficNode && curNode.GetComponent<WaypointNew>().redLight)
+            if (curNode.GetComponent<Waypoint>().trafficNode && curNode.GetComponent<Waypoint>().redLight)
             {
                 StartCoroutine(DoAction());
             }
@@ -213,7 +213,7 @@ public class CarAI : MonoBehaviour
     {
 
         int maxTry = 10;
-        possibleNodes = curNode.GetComponent<WaypointNew>().possibleNodes;
+        possibleNodes = curNode.GetComponent<Waypoint>().possibleNodes;
 
         if (dontBackTrack && possibleNodes.Length == 0)
         {

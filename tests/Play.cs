@@ -1,0 +1,62 @@
+// Test harness: a clean engine, the example's scenes, and a player's taps.
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public static class Play
+    {
+        static Play()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+        }
+
+        /// <summary>A fresh engine with the example's scenes and no saved progress; loads a scene.</summary>
+        public static void Fresh(string scene = "menu", bool keepPrefs = false)
+        {
+            EngineLoop.Reset();
+            if (!keepPrefs) File.Delete(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"));
+            ResetStatics();
+            Scenes.Register();
+            Load(scene);
+        }
+
+        /// <summary>The game keeps its state in statics; a new run of the program starts them anew.</summary>
+        static void ResetStatics()
+        {
+            PlayerData.instance = null;
+            URLsManager.instance = null;
+            GMHZ_Show.Instance = null;
+            PlayerData.missionLevel = 0;
+            CrossPromoData.isCrossShowed = false;
+        }
+
+        public static void Load(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            EngineLoop.Step();
+        }
+
+        /// <summary>Taps the named button and runs one frame; fails when it is not there to tap.</summary>
+        public static void Tap(string name)
+        {
+            Assert.True(Kit.Tap(name), "no active button " + name);
+            EngineLoop.Step();
+        }
+
+        /// <summary>From the menu into a level of the free regime.</summary>
+        public static void Level(int level)
+        {
+            Fresh();
+            if (level == 0) { Tap("Missions"); Tap("Suburb"); }
+            else { PlayerData.highestLevel = Math.Max(PlayerData.highestLevel, level); Tap("Free"); Tap("Suburb"); Tap("Level" + level); }
+            EngineLoop.Step();
+        }
+    }
+}
