@@ -14,7 +14,9 @@ namespace Game.Tests
     {
         static Play()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+            string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
         }
 
         /// <summary>A fresh engine with the example's scenes and no saved progress; loads a scene.</summary>
