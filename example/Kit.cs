@@ -72,6 +72,13 @@ namespace Example
             return Add<SphereCollider>(go, c => { c.radius = radius; c.isTrigger = trigger; });
         }
 
+        /// <summary>An inspector value of a serialized private field.</summary>
+        public static T Set<T>(T c, string field, object value) where T : Component
+        {
+            typeof(T).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(c, value);
+            return c;
+        }
+
         /// <summary>A prefab: an asset outside the scene that Instantiate and Resources.Load copy.</summary>
         public static GameObject Prefab(string path, GameObject go)
         {

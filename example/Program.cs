@@ -65,7 +65,17 @@ namespace Example
             return s + " level " + PlayerData.missionLevel + " coins " + Control.score + " health " + Control.Health
                 + " ammo " + Control.BazookaAmmo + " stars " + Array.FindAll(CopController.Instance.star, s => s.activeSelf).Length
                 + " mission \"" + task.textManager.text.text.Replace("\n", " ") + "\" progress " + task.progressText.text
+                + " at " + Place(MainConroller.Instance.player.transform.position) + Heard()
                 + (Time.timeScale == 0 ? " (paused)" : "");
+        }
+
+        static string Place(Vector3 p) { return "(" + p.x.ToString("F1") + ", " + p.z.ToString("F1") + ")"; }
+
+        /// <summary>The last sound AudioM played, if any.</summary>
+        static string Heard()
+        {
+            var played = AudioM.a == null ? null : AudioM.a.source.played;
+            return played == null || played.Count == 0 || played[played.Count - 1] == null ? "" : " sound " + played[played.Count - 1].name;
         }
     }
 }
