@@ -243,13 +243,14 @@ namespace UnityEngine
         internal static void SendTriggers()
         {
             List<Collider> all = All();
+            List<bool> body = all.ConvertAll(HasBody);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
                     if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
-                    if (!(HasBody(a) || HasBody(b)) || !a.Overlaps(b)) continue;
+                    if (!(body[i] || body[j]) || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                 }
             foreach (var pair in now)
