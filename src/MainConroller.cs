@@ -32,6 +32,10 @@ public class MainConroller : MonoBehaviour
 
     void ShowWinMenu()
     {
+        if (winMenu.gameObject.activeSelf)
+        {
+            return;
+        }
         Control.control.SetPause(true);
         if (PlayerData.missionLevel == PlayerData.highestLevel  && PlayerData.missionLevel < 30)
         {

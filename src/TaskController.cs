@@ -2000,8 +2000,8 @@ public class TaskController : MonoBehaviour
                 CurrentBench++;
                 break;
             case ItemType.Fence:
-                CurrentFence++;
                 infrostructur++;
+                CurrentFence++;
                 break;
             case ItemType.Pole:
                 break;
@@ -2018,8 +2018,8 @@ public class TaskController : MonoBehaviour
             case ItemType.Default:
                 break;
             case ItemType.Bin:
-                CurrentBin++;
                 infrostructur++;
+                CurrentBin++;
                 break;
             case ItemType.Dumpster:
                 break;
@@ -2041,19 +2041,23 @@ public class TaskController : MonoBehaviour
             case ItemType.Grave:
                 break;
             case ItemType.Svetofor:
-                CurrentSvetofor++;
                 infrostructur++;
+                CurrentSvetofor++;
                 break;
             case ItemType.Lamp:
-                Currentlamp++;
                 infrostructur++;
+                Currentlamp++;
                 break;
             case ItemType.Zontik:
-                CurrentZontik++;
                 infrostructur++;
+                CurrentZontik++;
                 break;
             case ItemType.Hezlong:
                 infrostructur++;
+                if (ItemIncremented != null)
+                {
+                    ItemIncremented(ItemType.Hezlong);
+                }
                 break;
             case ItemType.Cat:
                 CurrentCatKik++;
@@ -2066,8 +2070,8 @@ public class TaskController : MonoBehaviour
                 CurrentHippy++;
                 break;
             case ItemType.Nadgrob:
-                CurrentNadgrob++;
                 infrostructur++;
+                CurrentNadgrob++;
                 break;
             case ItemType.Zombi:
                 CurrentZombi++;
@@ -2088,15 +2092,15 @@ public class TaskController : MonoBehaviour
                 CurrentBazookaKill++;
                 break;
             case ItemType.Hudrant:
-                CurrentHudrant++;
                 infrostructur++;
+                CurrentHudrant++;
                 break;
             case ItemType.Old:
                 CurrentOld++;
                 break;
             case ItemType.Klumba:
-                CurrentKlumba++;
                 infrostructur++;
+                CurrentKlumba++;
                 break;
             case ItemType.Worker:
                 CurrentWorker++;

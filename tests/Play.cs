@@ -57,7 +57,12 @@ namespace Game.Tests
         {
             Fresh();
             if (level == 0) { Tap("Missions"); Tap("Suburb"); }
-            else { PlayerData.highestLevel = Math.Max(PlayerData.highestLevel, level); Tap("Free"); Tap("Suburb"); Tap("Level" + level); }
+            else
+            {
+                PlayerData.highestLevel = Math.Max(PlayerData.highestLevel, level);
+                PlayerPrefs.SetInt("HigestLevel", PlayerData.highestLevel); // the suburb reloads progress
+                Tap("Free"); Tap("Suburb"); Tap("Level" + level);
+            }
             EngineLoop.Step();
         }
     }
