@@ -86,11 +86,13 @@ namespace Example
             return go == null ? null : go.GetComponent<Button>();
         }
 
-        /// <summary>Clicks the active, interactable button of that name; false when there is none.</summary>
+        /// <summary>Clicks the active, interactable button of that name on a shown canvas; false when there is none.</summary>
         public static bool Tap(string name)
         {
             Button b = FindButton(name);
             if (b == null || !b.interactable || !b.enabled) return false;
+            Canvas canvas = b.GetComponentInParent<Canvas>();
+            if (canvas != null && !canvas.enabled) return false;
             try { b.onClick.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
             return true;

@@ -152,6 +152,7 @@ public class GMHZ_Show : MonoBehaviour
         // check if banner need to be shown
         if (show_on_first_run && !first_time_shown)
         {
+            first_time_shown = true;
             ShowNow();
         }
 
@@ -208,16 +209,16 @@ public class GMHZ_Show : MonoBehaviour
     /// </summary>
     public void ShowNow()
     {
-        if (Debug.isDebugBuild)
-        {
-            ShowFakeAd("Interstitial");
-            return;
-        }
         // The countdown restarts whether or not an ad is available, so with a timer of 240 a
         // missed ad waits another 240 seconds.
         if (show_on_timer)
         {
             timer_val = timer;
+        }
+        if (Debug.isDebugBuild)
+        {
+            ShowFakeAd("Interstitial");
+            return;
         }
         if (HZInterstitialAd.IsAvailable())
         {

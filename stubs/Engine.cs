@@ -69,6 +69,7 @@ namespace UnityEngine
             pendingLoad = new List<Component>();
             foreach (Component c in list)
                 if (Live(c) && !Of(c).awoken) Activate(c);
+            DestroyPending(); // what Awake destroyed goes before the scene's first frame, so it never starts
         }
 
         internal static void BeginLoad() { loading = true; }

@@ -1,6 +1,7 @@
 // Test harness: a clean engine, the example's scenes, and a player's taps.
 using System;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -36,6 +37,8 @@ namespace Game.Tests
             URLsManager.instance = null;
             GMHZ_Show.Instance = null;
             PlayerData.missionLevel = 0;
+            Control.score = 0;
+            typeof(GMHZ_Show).GetField("first_time_shown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             CrossPromoData.isCrossShowed = false;
         }
 

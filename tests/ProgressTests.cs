@@ -22,5 +22,29 @@ namespace Game.Tests
             Assert.Equal(4, PlayerData.highestLevel);
             Assert.Equal(250, PlayerData.scores);
         }
+
+        [Fact]
+        public void ClearDataWipesTheSavedProgress()
+        {
+            Play.Fresh();
+            PlayerData.highestLevel = 7;
+            PlayerData.instance.SaveData();
+            PlayerData.instance.ClearData();
+            Assert.False(PlayerPrefs.HasKey("HigestLevel"));
+            PlayerData.instance.LoadData();
+            Assert.Equal(1, PlayerData.highestLevel);
+        }
+
+        [Fact]
+        public void OnKeepsTheScreenAwakeAndSurvivesLoadsWithThePlayerData()
+        {
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
+            Play.Fresh();
+            Play.Tap("Missions");
+            Play.Tap("Suburb");
+            Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+            Assert.NotNull(GameObject.Find("ON"));
+            Assert.NotNull(GameObject.Find("PlayerData"));
+        }
     }
 }
