@@ -151,6 +151,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.Clear();
             Application.Reset();
             AudioListener.volume = 1f;
+            Debug.isDebugBuild = true;
             Random.ResetState();
             UnityEngine.EventSystems.EventSystem.current = null;
             Heyzap.HeyzapAds.ResetStandIn();

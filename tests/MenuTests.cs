@@ -27,7 +27,7 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable(setting, value);
             try { body(); }
-            finally { Environment.SetEnvironmentVariable(setting, null); Debug.isDebugBuild = true; }
+            finally { Environment.SetEnvironmentVariable(setting, null); }
         }
 
         // Job 2: the free regime's level list and a level button.
@@ -87,9 +87,9 @@ namespace Game.Tests
             });
         }
 
-        // Job 3: the SDK starts; the first-run fake ad closes by its button and raises InterstitialCompleted.
+        // Job 3: the SDK starts (test suite with test_ads); the first-run fake ad closes by its button and raises InterstitialCompleted.
         [Fact]
-        public void FirstRunShowsTheFakeAdAndItsCloseButtonRaisesInterstitialCompleted()
+        public void FirstRunShowsTheFakeAdItsCloseButtonRaisesInterstitialCompletedAndTestAdsOpensTheSuite()
         {
             Play.Fresh();
             Assert.True(HeyzapAds.Started && HeyzapAds.GdprConsent && HeyzapAds.DebugLogs);
@@ -103,12 +103,7 @@ namespace Game.Tests
             Assert.Equal(1, completed);
             Assert.Null(GameObject.Find("AdCanvas"));
             Assert.Empty(EngineLoop.Errors);
-        }
 
-        [Fact]
-        public void TestAdsOpensTheMediationTestSuite()
-        {
-            Play.Fresh();
             var go = new GameObject("Init");
             go.SetActive(false);
             go.AddComponent<GMHZ_Init>().test_ads = true;
@@ -145,7 +140,7 @@ namespace Game.Tests
                 GMHZ_Show.Instance.ShowNow();
                 Assert.Equal(1, Time.timeScale);
             }
-            finally { GMHZ_Show.InterstitialCompleted -= count; Debug.isDebugBuild = true; }
+            finally { GMHZ_Show.InterstitialCompleted -= count; }
             Assert.Equal(2, completed);
             Assert.Equal(1, AudioListener.volume);
         }
@@ -167,7 +162,6 @@ namespace Game.Tests
             {
                 GMHZ_Show.IncentivizedComplited -= complete;
                 GMHZ_Show.IncentivizedIncomplited -= incomplete;
-                Debug.isDebugBuild = true;
             }
             Assert.Equal(completes ? "complete" : "incomplete", result);
             Assert.True(GMHZ_Show.IncentivizedAvailable);
