@@ -10,8 +10,8 @@ namespace Game.Tests
         static TaskController Task { get { return MainConroller.Instance.taskController; } }
         static bool Won { get { return MainConroller.Instance.winMenu.gameObject.activeSelf; } }
 
-        static readonly ItemType[] Street = { ItemType.Fence, ItemType.Bin, ItemType.Svetofor, ItemType.Lamp,
-            ItemType.Zontik, ItemType.Hezlong, ItemType.Nadgrob, ItemType.Hudrant, ItemType.Klumba };
+        static readonly ItemType[] Street = { ItemType.Hezlong, ItemType.Fence, ItemType.Bin, ItemType.Svetofor,
+            ItemType.Lamp, ItemType.Zontik, ItemType.Nadgrob, ItemType.Hudrant, ItemType.Klumba };
 
         /// <summary>Per level: what TaskController counts (Default: a street object) and its goal; 0 = none.</summary>
         static readonly (ItemType item, int goal)[] Goals = {
