@@ -90,7 +90,10 @@ public class MainConroller : MonoBehaviour
     {      
         Control.control.SetPause(false);
         Play();
-        PlayerData.missionLevel += 1;
+        if (PlayerData.missionLevel < 30)
+        {
+            PlayerData.missionLevel += 1;
+        }
         PlayerData.instance.SaveData();
 
         SceneManager.LoadScene("suburbScene");

@@ -54,6 +54,10 @@ namespace Game.Tests
                 Assert.Equal(PlayerData.highestLevel, PlayerPrefs.GetInt("HigestLevel"));
                 Assert.Empty(EngineLoop.Errors);
             }
+            Play.Tap("NextLevel");
+            EngineLoop.Step();
+            Assert.Equal(30, PlayerData.missionLevel);
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
