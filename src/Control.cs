@@ -26,6 +26,7 @@ public class Control : MonoBehaviour {
     public GameObject bazookaButton;
     public GameObject bazooka;
     public Text ammoText;
+    public GameObject projectile;
 
     public GameObject tutorial;
 
@@ -303,6 +304,17 @@ public class Control : MonoBehaviour {
         {
             showJoyst = false;
             Jump = true;
+        }
+    }
+
+    public void FireBazooka()
+    {
+        if (BazookaAmmo > 0)
+        {
+            GameObject shot = Instantiate(projectile, bazooka.transform.position, bazooka.transform.rotation);
+            shot.GetComponent<Rigidbody>().velocity = bazooka.transform.forward * 40;
+            BazookaAmmo--;
+            MainConroller.Instance.taskController.IncrementItem(ItemType.BazookaFire);
         }
     }
 
