@@ -151,7 +151,7 @@ namespace Example
             Box(hitBox, new Vector3(1.5f, 2, 1.5f), true).center = Vector3.up;
             Add<PlayerCollider>(hitBox, p => { p.explosionPrefab = explosion; p.playerTransform = player.transform; p.PlayerRB = body; p.objphys = phys; p.deathA = Clip("death"); });
             Add<SpriteRenderer>(Obj("Marker", player.transform, new Vector3(0, 100, 0))).gameObject.AddComponent<iAmYourMarck>();
-            GameObject weapon = Obj("BazookaWeapon", player.transform, new Vector3(0.5f, 2, 0.5f));
+            GameObject weapon = Obj("BazookaWeapon", player.transform, new Vector3(0.5f, 2.5f, 1));
             GameObject peeParticles = Obj("PeeParticles", player.transform);
             Add<ParticleSystem>(peeParticles);
             peeParticles.SetActive(false);
@@ -183,7 +183,7 @@ namespace Example
             Set(control, "healthIndicator", health);
             control.bazooka = weapon;
             weapon.SetActive(false);
-            control.bazookaButton = Btn("Bazooka", hud, null, false).gameObject;
+            control.bazookaButton = Btn("Bazooka", hud, control.FireBazooka, false).gameObject;
             Btn("Attack", hud, phys.HitEnemy);
             Btn("Stomp", hud, phys.HitDown);
             Btn("Grab", hud, phys.HitEnemyZah);
@@ -257,6 +257,7 @@ namespace Example
             tutorial.SetActive(false);
             control.tutorial = tutorial;
 
+            Hud(world, control, cam, explosion, pools);
             Pickups(world);
             Traffic(world);
             People(world);

@@ -147,7 +147,9 @@ namespace UnityEngine
             }
             if (floor > float.MinValue && bottom <= floor)
             {
-                transform.position += Vector3.up * (floor - bottom);
+                // Set exactly, so a controller standing still keeps the very same height each frame.
+                Vector3 p = transform.position, s = transform.lossyScale;
+                transform.position = new Vector3(p.x, floor - (transform.rotation * Vector3.Scale(s, center)).y + height / 2f * Mathf.Abs(s.y), p.z);
                 isGrounded = true;
                 return CollisionFlags.Below;
             }
