@@ -25,6 +25,7 @@ namespace Example
                 if (words[0] == "quit") break;
                 if (!Run(words)) Console.WriteLine("? " + line);
             }
+            PlayerPrefs.Save(); // as the engine does when the program quits
         }
 
         static bool Run(string[] w)
