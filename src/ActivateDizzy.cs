@@ -12,7 +12,7 @@ public class ActivateDizzy : MonoBehaviour
         if (other.name == "PLAYER")
         {
             dizzy.TurnOnDizzyTimer(120);
-            StartCoroutine(RessurectItem(240));
+            dizzy.StartCoroutine(RessurectItem(240));
             this.gameObject.SetActive(false);
             MainConroller.Instance.taskController.IncrementItem(ItemType.Mushroom);
         }

@@ -1,0 +1,141 @@
+// "suburbScene", jobs 8-10: the pickups, zones and attack targets around the player's start (the
+// origin, facing +z). Ahead: coin, mushroom, health, ammo. Left: a pedestrian, a bot, a building.
+// Right: a parked car, a cop car, a military car. Behind: the fuel automat, a bench, the quest box
+// and its zone. Off to the east: a car driving a loop.
+using System;
+using UnityEngine;
+using UnityEngine.AI;
+using static Example.Kit;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static partial void Pickups(Transform world)
+        {
+            GameObject explosion = (GameObject)Resources.Load("Prefabs/Explosion");
+            ScenePickup("Coin", world, 5, "score", 10, "coin");
+            Add<ActivateDizzy>(Sphere(Obj("Mushroom", world, new Vector3(0, 0, 8), null, IgnoreRaycast), 1, true).gameObject,
+                a => a.dizzy = GameObject.Find("Dizzy").GetComponent<PlayerDizzyEffect>());
+            ScenePickup("Health", world, 11, "hp", 20, "health");
+            ScenePickup("Ammo", world, 14, "ammo", 1, "ammo");
+
+            GameObject automat = Obj("FuelAutomat", world, new Vector3(0, 0, -6), null, IgnoreRaycast);
+            Box(automat, new Vector3(1.5f, 2.5f, 1.5f), true);
+            GameObject fire = Prefab("Prefabs/Fire", Obj("Fire"));
+            Add<ParticleSystem>(fire);
+            Explosion boom = Add<Explosion>(automat, e => { e.soundOnHit = "shot"; e.fireParticles = fire; });
+            boom.explosions = new ParticleSystem[2];
+            for (int i = 0; i < 2; i++)
+            {
+                boom.explosions[i] = Add<ParticleSystem>(Obj("Blast" + i, automat.transform), p => p.duration = 1.5f);
+                boom.explosions[i].gameObject.SetActive(false);
+            }
+            Set(Set(boom, "score", 30), "regenerate", true);
+
+            Prop("Bench", world, new Vector3(-5, 0, -6), 5, ItemType.Bench);
+            Prop("QuestBox", world, new Vector3(5, 0, -6), 5, ItemType.Box);
+            Box(Add<CheckQuestItem>(Obj("QuestZone", world, new Vector3(5, 0, -12), null, IgnoreRaycast), q => q.tagName = "IsDynamic").gameObject,
+                new Vector3(4, 3, 4), true);
+
+            // The pedestrian walks a short path; Optimiser runs it (UpdateC) and puts it to sleep when far.
+            GameObject people = Obj("People", world);
+            Add<Optimiser>(people, o => o.player = GameObject.Find("PLAYER").transform);
+            GameObject path = Obj("Path", people.transform, new Vector3(-8, 0, 0));
+            Obj("P0", path.transform, new Vector3(-8, 0, -2));
+            Obj("P1", path.transform, new Vector3(-8, 0, 2));
+            GameObject man = Obj("Man", people.transform, new Vector3(-8, 0, 0), "Men");
+            Add<CapsuleCollider>(man, c => { c.center = Vector3.up; c.isTrigger = true; });
+            Add<Rigidbody>(man, r => { r.isKinematic = true; r.useGravity = false; });
+            Add<Animator>(man);
+            Add<AudioSource>(man);
+            Add<ItemInfo>(man, i => { i.scores = 10; i.itemType = ItemType.Man; i.soundOnHit = "hit"; });
+            Add<PeopleAI>(man, p =>
+            {
+                p.path = path.transform; p.agent = Add<NavMeshAgent>(man, a => a.speed = 2); p.soundOnHit = "hit";
+                p.manItemType = ItemType.Man; p.explosionPrefab = explosion; p.stateAI = PeopleAI.StateAI.Stay;
+            });
+
+            // A passer-by bot (the core's cop prefab, made neutral): wanders between two nodes, never aggroes.
+            GameObject bot = Spawn("Prefabs/Cop", world, new Vector3(-8, 0, 8));
+            bot.name = "Bot";
+            GameObject[] nodes = { Node("Node0", world, new Vector3(-8, 0, 6)), Node("Node1", world, new Vector3(-8, 0, 10)) };
+            nodes[0].GetComponent<Waypoint>().possibleNodes = nodes;
+            nodes[1].GetComponent<Waypoint>().possibleNodes = nodes;
+            ManAI ai = bot.GetComponent<ManAI>();
+            ai.curNode = nodes[0]; ai.state = 0; ai.agroDistanse = 0; ai.itsCop = false; ai.typeName = "man";
+            ai.health = 100; ai.damage = 5; ai.scoresForKilling = 20; ai.itemType = ItemType.Man;
+            Add<ItemInfo>(bot, i => { i.scores = 10; i.itemType = ItemType.Man; });
+
+            GameObject building = Obj("House", world, new Vector3(-8, 0, 16), "Destroyable");
+            Box(building, new Vector3(4, 6, 4)).center = new Vector3(0, 3, 0);
+            Add<MeshRenderer>(building);
+            Add<ItemInfo>(building, i => { i.scores = 25; i.itemType = ItemType.Building; i.soundOnHit = "shot"; });
+            var grid = (CubeManager.Bulidxyz)Activator.CreateInstance(typeof(CubeManager.Bulidxyz), true);
+            grid.x = 2; grid.y = 3; grid.z = 2; grid.offset = new Vector3(-2, 0, -2);
+            Add<DestroyableBuild>(building, d => d.buildXYZ = grid);
+
+            // Cars: one parked in reach, one driving a loop to the east; a cop car and a military car parked.
+            Transform loop = Obj("Loop", world).transform;
+            GameObject[] corners = new GameObject[4];
+            for (int i = 0; i < 4; i++)
+                corners[i] = Node("Corner" + i, loop, new Vector3(i == 1 || i == 2 ? 45 : 25, 0, i < 2 ? -10 : 10));
+            for (int i = 0; i < 4; i++) corners[i].GetComponent<Waypoint>().possibleNodes = new[] { corners[(i + 1) % 4] };
+            Car("Car", world, new Vector3(8, 0, 0), loop.gameObject, 0, explosion);
+            Car("MovingCar", world, new Vector3(25, 0, -10), loop.gameObject, 8, explosion);
+            ParkedCop("CopCar", world, new Vector3(8, 0, 8));
+            ParkedCop("MilitaryCar", world, new Vector3(8, 0, 16));
+        }
+
+        /// <summary>A copy of a prefab placed in the scene under a parent.</summary>
+        static GameObject Spawn(string prefab, Transform parent, Vector3 at)
+        {
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), at, Quaternion.identity);
+            go.transform.SetParent(parent);
+            return go;
+        }
+
+        /// <summary>A pickup placed in the world ahead of the start: hides when taken, comes back after 240 s.</summary>
+        static void ScenePickup(string name, Transform world, float z, string field, int value, string sound)
+        {
+            AddScores a = Add<AddScores>(Sphere(Obj(name, world, new Vector3(0, 0, z), null, IgnoreRaycast), 1, true).gameObject);
+            Set(Set(Set(a, field, value), "setInactiveAfterUse", true), "regenerate", true).soundOnHit = sound;
+        }
+
+        /// <summary>A prop the player pushes and scores (tag IsDynamic, no Rigidbody until the first push).</summary>
+        static void Prop(string name, Transform world, Vector3 at, int score, ItemType type)
+        {
+            GameObject go = Obj(name, world, at, "IsDynamic");
+            Box(go, Vector3.one, true).center = new Vector3(0, 0.5f, 0);
+            Add<ItemInfo>(go, i => { i.scores = score; i.itemType = type; });
+        }
+
+        /// <summary>A waypoint with its own list of next nodes.</summary>
+        static GameObject Node(string name, Transform parent, Vector3 at)
+        {
+            GameObject go = Obj(name, parent, at, "Node", IgnoreRaycast);
+            Add<MeshRenderer>(go);
+            Add<Waypoint>(go, w => w.manual = true);
+            return go;
+        }
+
+        /// <summary>A traffic car: CarAI on the root, its body (tag Car, scored) and front (tag CarAttack, hurts) below.</summary>
+        static void Car(string name, Transform world, Vector3 at, GameObject way, float speed, GameObject explosion)
+        {
+            GameObject car = Obj(name, world, at);
+            Add<Rigidbody>(car, r => { r.isKinematic = true; r.useGravity = false; });
+            GameObject body = Obj("Body", car.transform, at, "Car");
+            Box(body, new Vector3(2, 1.5f, 4), true).center = new Vector3(0, 0.75f, 0);
+            Add<ItemInfo>(body, i => { i.scores = 15; i.itemType = ItemType.Car; i.soundOnHit = "shot"; });
+            Box(Obj("Front", car.transform, at + new Vector3(0, 0, 2), "CarAttack"), new Vector3(2, 1.5f, 0.6f), true).center = new Vector3(0, 0.75f, 0);
+            Add<CarAI>(car, c => { c.Way = way; c.citySpeed = speed; c.highWaySpeed = speed; c.explosionPrefab = explosion; });
+        }
+
+        /// <summary>A parked police or army car from the core's prefab, under a holder (the grab lifts the holder).</summary>
+        static void ParkedCop(string prefab, Transform world, Vector3 at)
+        {
+            Transform holder = Obj(prefab + "Holder", world, at).transform;
+            Spawn("Prefabs/" + prefab, holder, at).GetComponent<CopCarAi>().agroDistanse = 0;
+        }
+    }
+}
