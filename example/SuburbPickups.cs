@@ -1,8 +1,9 @@
 // "suburbScene", jobs 8-10: the pickups, zones and attack targets around the player's start (the
 // origin, facing +z). Ahead: coin, mushroom, health, ammo. Left: a pedestrian, a bot, a building.
 // Right: a parked car, a cop car, a military car. Behind: the fuel automat, a bench, the quest box
-// and its zone. Off to the east: a car driving a loop.
+// and its zone. Off to the east: a car driving a loop (x 25..45, z -10..10), north first.
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using static Example.Kit;
@@ -14,11 +15,11 @@ namespace Example
         static partial void Pickups(Transform world)
         {
             GameObject explosion = (GameObject)Resources.Load("Prefabs/Explosion");
-            ScenePickup("Coin", world, 5, "score", 10, "coin");
-            Add<ActivateDizzy>(Sphere(Obj("Mushroom", world, new Vector3(0, 0, 8), null, IgnoreRaycast), 1, true).gameObject,
+            ScenePickup("Coin", world, 8, "score", 10, "coin");
+            Add<ActivateDizzy>(Sphere(Obj("Mushroom", world, new Vector3(0, 0, 12), null, IgnoreRaycast), 1, true).gameObject,
                 a => a.dizzy = GameObject.Find("Dizzy").GetComponent<PlayerDizzyEffect>());
-            ScenePickup("Health", world, 11, "hp", 20, "health");
-            ScenePickup("Ammo", world, 14, "ammo", 1, "ammo");
+            ScenePickup("Health", world, 16, "hp", 20, "health");
+            ScenePickup("Ammo", world, 20, "ammo", 1, "ammo");
 
             GameObject automat = Obj("FuelAutomat", world, new Vector3(0, 0, -6), null, IgnoreRaycast);
             Box(automat, new Vector3(1.5f, 2.5f, 1.5f), true);
@@ -71,20 +72,19 @@ namespace Example
             Box(building, new Vector3(4, 6, 4)).center = new Vector3(0, 3, 0);
             Add<MeshRenderer>(building);
             Add<ItemInfo>(building, i => { i.scores = 25; i.itemType = ItemType.Building; i.soundOnHit = "shot"; });
-            var grid = (CubeManager.Bulidxyz)Activator.CreateInstance(typeof(CubeManager.Bulidxyz), true);
-            grid.x = 2; grid.y = 3; grid.z = 2; grid.offset = new Vector3(-2, 0, -2);
-            Add<DestroyableBuild>(building, d => d.buildXYZ = grid);
+            Add<DestroyableBuild>(building, d => d.buildXYZ = (CubeManager.Bulidxyz)Activator.CreateInstance(typeof(CubeManager.Bulidxyz),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 2, 3, 2, new Vector3(-2, 0, -2) }, null));
 
             // Cars: one parked in reach, one driving a loop to the east; a cop car and a military car parked.
             Transform loop = Obj("Loop", world).transform;
             GameObject[] corners = new GameObject[4];
             for (int i = 0; i < 4; i++)
-                corners[i] = Node("Corner" + i, loop, new Vector3(i == 1 || i == 2 ? 45 : 25, 0, i < 2 ? -10 : 10));
+                corners[i] = Node("Corner" + i, loop, new Vector3(i < 2 ? 25 : 45, 0, i == 1 || i == 2 ? 10 : -10));
             for (int i = 0; i < 4; i++) corners[i].GetComponent<Waypoint>().possibleNodes = new[] { corners[(i + 1) % 4] };
             Car("Car", world, new Vector3(8, 0, 0), loop.gameObject, 0, explosion);
             Car("MovingCar", world, new Vector3(25, 0, -10), loop.gameObject, 8, explosion);
-            ParkedCop("CopCar", world, new Vector3(8, 0, 8));
-            ParkedCop("MilitaryCar", world, new Vector3(8, 0, 16));
+            ParkedCop("CopCar", world, new Vector3(8, 0, 10));
+            ParkedCop("MilitaryCar", world, new Vector3(8, 0, 22));
         }
 
         /// <summary>A copy of a prefab placed in the scene under a parent.</summary>
@@ -119,15 +119,15 @@ namespace Example
             return go;
         }
 
-        /// <summary>A traffic car: CarAI on the root, its body (tag Car, scored) and front (tag CarAttack, hurts) below.</summary>
+        /// <summary>A traffic car: CarAI on the root, its body (tag Car, scored) and front (tag CarAttack, hurts) below; spheres, as they turn.</summary>
         static void Car(string name, Transform world, Vector3 at, GameObject way, float speed, GameObject explosion)
         {
             GameObject car = Obj(name, world, at);
             Add<Rigidbody>(car, r => { r.isKinematic = true; r.useGravity = false; });
             GameObject body = Obj("Body", car.transform, at, "Car");
-            Box(body, new Vector3(2, 1.5f, 4), true).center = new Vector3(0, 0.75f, 0);
+            Sphere(body, 2, true).center = new Vector3(0, 0.75f, 0);
             Add<ItemInfo>(body, i => { i.scores = 15; i.itemType = ItemType.Car; i.soundOnHit = "shot"; });
-            Box(Obj("Front", car.transform, at + new Vector3(0, 0, 2), "CarAttack"), new Vector3(2, 1.5f, 0.6f), true).center = new Vector3(0, 0.75f, 0);
+            Sphere(Obj("Front", car.transform, at + new Vector3(0, 0, 2.2f), "CarAttack"), 1, true).center = new Vector3(0, 0.75f, 0);
             Add<CarAI>(car, c => { c.Way = way; c.citySpeed = speed; c.highWaySpeed = speed; c.explosionPrefab = explosion; });
         }
 

@@ -37,6 +37,7 @@ namespace Game.Tests
             GMHZ_Show.Instance = null;
             PlayerData.missionLevel = 0;
             CrossPromoData.isCrossShowed = false;
+            Control.score = 0;
         }
 
         public static void Load(string scene)
