@@ -40,7 +40,6 @@ namespace Game.Tests
             Control.score = 0;
             typeof(GMHZ_Show).GetField("first_time_shown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             CrossPromoData.isCrossShowed = false;
-            Control.score = 0;
         }
 
         public static void Load(string scene)
