@@ -26,6 +26,7 @@ namespace Example
             Application.identifier = AppId;
             SceneManager.Register("menu", Menu);
             SceneManager.Register("suburbScene", Suburb);
+            SceneManager.Register("oldTown", OldTown);
         }
 
         static void Menu()

@@ -219,8 +219,8 @@ public class AI : MonoBehaviour
 		return newNode;
 	}
 	/// <summary>
-	/// Returns the last node in tag-search order lying within 5 units, not the nearest one, because
-	/// the limit is never lowered; with no such node it returns this pedestrian's own object.
+	/// Returns the nearest node lying within 5 units, as the limit is lowered to each node found;
+	/// with no such node it returns this pedestrian's own object.
 	/// </summary>
 	public GameObject FindStartNode()
 	{
@@ -235,6 +235,7 @@ public class AI : MonoBehaviour
 			if (num2 < num)
 			{
 				result = array2[i];
+				num = num2;
 			}
 		}
 		return result;
