@@ -1,7 +1,7 @@
 // "suburbScene", jobs 8-10: the pickups, zones and attack targets around the player's start (the
 // origin, facing +z). Ahead: coin, mushroom, health, ammo. Left: a pedestrian, a bot, a building.
 // Right: a parked car, a cop car, a military car. Behind: the fuel automat, a bench, the quest box
-// and its zone. Off to the east: a car driving a loop (x 25..45, z -10..10), north first.
+// and its zone. The bodies and moving cars are the traffic's (SuburbPeople.cs, SuburbTraffic.cs).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -40,16 +40,12 @@ namespace Example
                 new Vector3(4, 3, 4), true);
 
             // The pedestrian walks a short path; Optimiser runs it (UpdateC) and puts it to sleep when far.
-            GameObject people = Obj("People", world);
+            GameObject people = Obj("Bystanders", world);
             Add<Optimiser>(people, o => o.player = GameObject.Find("PLAYER").transform);
             GameObject path = Obj("Path", people.transform, new Vector3(-8, 0, 0));
             Obj("P0", path.transform, new Vector3(-8, 0, -2));
             Obj("P1", path.transform, new Vector3(-8, 0, 2));
-            GameObject man = Obj("Man", people.transform, new Vector3(-8, 0, 0), "Men");
-            Add<CapsuleCollider>(man, c => { c.center = Vector3.up; c.isTrigger = true; });
-            Add<Rigidbody>(man, r => { r.isKinematic = true; r.useGravity = false; });
-            Add<Animator>(man);
-            Add<AudioSource>(man);
+            GameObject man = Walker("Man", people.transform, new Vector3(-8, 0, 0), "Men");
             Add<ItemInfo>(man, i => { i.scores = 10; i.itemType = ItemType.Man; i.soundOnHit = "hit"; });
             Add<PeopleAI>(man, p =>
             {
@@ -60,7 +56,8 @@ namespace Example
             // A passer-by bot (the core's cop prefab, made neutral): wanders between two nodes, never aggroes.
             GameObject bot = Spawn("Prefabs/Cop", world, new Vector3(-8, 0, 8));
             bot.name = "Bot";
-            GameObject[] nodes = { Node("Node0", world, new Vector3(-8, 0, 6)), Node("Node1", world, new Vector3(-8, 0, 10)) };
+            Transform botNodes = Obj("BotNodes", world).transform;
+            GameObject[] nodes = { BotNode("BotNode0", botNodes, new Vector3(-8, 0, 6)), BotNode("BotNode1", botNodes, new Vector3(-8, 0, 10)) };
             nodes[0].GetComponent<Waypoint>().possibleNodes = nodes;
             nodes[1].GetComponent<Waypoint>().possibleNodes = nodes;
             ManAI ai = bot.GetComponent<ManAI>();
@@ -68,21 +65,16 @@ namespace Example
             ai.health = 100; ai.damage = 5; ai.scoresForKilling = 20; ai.itemType = ItemType.Man;
             Add<ItemInfo>(bot, i => { i.scores = 10; i.itemType = ItemType.Man; });
 
-            GameObject building = Obj("House", world, new Vector3(-8, 0, 16), "Destroyable");
+            GameObject building = Obj("Shop", world, new Vector3(-8, 0, 16), "Destroyable");
             Box(building, new Vector3(4, 6, 4)).center = new Vector3(0, 3, 0);
             Add<MeshRenderer>(building);
             Add<ItemInfo>(building, i => { i.scores = 25; i.itemType = ItemType.Building; i.soundOnHit = "shot"; });
             Add<DestroyableBuild>(building, d => d.buildXYZ = (CubeManager.Bulidxyz)Activator.CreateInstance(typeof(CubeManager.Bulidxyz),
                 BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 2, 3, 2, new Vector3(-2, 0, -2) }, null));
 
-            // Cars: one parked in reach, one driving a loop to the east; a cop car and a military car parked.
-            Transform loop = Obj("Loop", world).transform;
-            GameObject[] corners = new GameObject[4];
-            for (int i = 0; i < 4; i++)
-                corners[i] = Node("Corner" + i, loop, new Vector3(i < 2 ? 25 : 45, 0, i == 1 || i == 2 ? 10 : -10));
-            for (int i = 0; i < 4; i++) corners[i].GetComponent<Waypoint>().possibleNodes = new[] { corners[(i + 1) % 4] };
-            Car("Car", world, new Vector3(8, 0, 0), loop.gameObject, 0, explosion);
-            Car("MovingCar", world, new Vector3(25, 0, -10), loop.gameObject, 8, explosion);
+            // Parked in reach: a car (its Way is the bot's nodes; it never drives), a cop car and a military car.
+            // The moving cars are the traffic's, on the road loop to the north (z 25..55).
+            ParkedCar(world, new Vector3(8, 0, 0), botNodes.gameObject, explosion);
             ParkedCop("CopCar", world, new Vector3(8, 0, 10));
             ParkedCop("MilitaryCar", world, new Vector3(8, 0, 22));
         }
@@ -111,7 +103,7 @@ namespace Example
         }
 
         /// <summary>A waypoint with its own list of next nodes.</summary>
-        static GameObject Node(string name, Transform parent, Vector3 at)
+        static GameObject BotNode(string name, Transform parent, Vector3 at)
         {
             GameObject go = Obj(name, parent, at, "Node", IgnoreRaycast);
             Add<MeshRenderer>(go);
@@ -119,16 +111,16 @@ namespace Example
             return go;
         }
 
-        /// <summary>A traffic car: CarAI on the root, its body (tag Car, scored) and front (tag CarAttack, hurts) below; spheres, as they turn.</summary>
-        static void Car(string name, Transform world, Vector3 at, GameObject way, float speed, GameObject explosion)
+        /// <summary>A parked car: CarAI on the root, its body (tag Car, scored) and front (tag CarAttack, hurts when moving) below.</summary>
+        static void ParkedCar(Transform world, Vector3 at, GameObject way, GameObject explosion)
         {
-            GameObject car = Obj(name, world, at);
+            GameObject car = Obj("Car", world, at);
             Add<Rigidbody>(car, r => { r.isKinematic = true; r.useGravity = false; });
             GameObject body = Obj("Body", car.transform, at, "Car");
             Sphere(body, 2, true).center = new Vector3(0, 0.75f, 0);
             Add<ItemInfo>(body, i => { i.scores = 15; i.itemType = ItemType.Car; i.soundOnHit = "shot"; });
             Sphere(Obj("Front", car.transform, at + new Vector3(0, 0, 2.2f), "CarAttack"), 1, true).center = new Vector3(0, 0.75f, 0);
-            Add<CarAI>(car, c => { c.Way = way; c.citySpeed = speed; c.highWaySpeed = speed; c.explosionPrefab = explosion; });
+            Add<CarAI>(car, c => { c.Way = way; c.explosionPrefab = explosion; });
         }
 
         /// <summary>A parked police or army car from the core's prefab, under a holder (the grab lifts the holder).</summary>

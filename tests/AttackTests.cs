@@ -113,7 +113,7 @@ namespace Game.Tests
             GameObject player = At(-8, 11);
             PlayerData.attak1lvl = 11;
             Play.Tap("Attack");
-            Assert.False(GameObject.Find("House").GetComponent<MeshRenderer>().enabled);
+            Assert.False(GameObject.Find("Shop").GetComponent<MeshRenderer>().enabled);
             Assert.Equal(12, CubeManager.Instance.liveCube.Count);
             Assert.Equal(25, Control.score);
             Assert.False(player.GetComponent<Char_TP>().enabled);
@@ -127,11 +127,11 @@ namespace Game.Tests
         [Fact]
         public void AMovingCarKnocksThePlayerDownHurtsAndStops()
         {
-            GameObject player = At(25, 0);
+            GameObject player = At(-8, 25);
             EngineLoop.Run(60);
             Assert.Equal(80, Control.Health);
             Assert.NotNull(GameObject.Find("Explosion(Clone)"));
-            Assert.Equal(0f, Find<CarAI>("MovingCar").speed);
+            Assert.Equal(0f, Find<CarAI>("Car0").speed);
             EngineLoop.Run(30);
             Assert.True(player.GetComponent<Char_TP>().enabled);
             Assert.Empty(EngineLoop.Errors);
