@@ -20,6 +20,9 @@ namespace Example
         /// <summary>Layer 2 ("Ignore Raycast"): the player and trigger zones, left out of ground rays.</summary>
         public const int IgnoreRaycast = 2;
 
+        /// <summary>Layer 8: units and pickups. The spawners' ground rays that land on them try again (only layer 0 is ground).</summary>
+        public const int Units = 8;
+
         /// <summary>Every clip name the scripts play through AudioM (its own and the host's inspector values).</summary>
         public static readonly List<string> SoundNames = new List<string> {
             "game_over", "shot", "jump", "event", "pee", "hit", "attack", "coin", "health", "ammo" };
@@ -285,6 +288,7 @@ namespace Example
         static AddScores Pickup(string key, Transform pools)
         {
             GameObject go = Pool(key, pools);
+            go.layer = Units;
             Sphere(go, 1, true);
             return Set(Add<AddScores>(go), "setInactiveAfterUse", true);
         }
@@ -292,7 +296,7 @@ namespace Example
         /// <summary>A police or army unit on foot (ManAI, tag Bot) as a prefab: it chases the player.</summary>
         static GameObject Bot(string name, int id, string type, int health, int damage, int score, GameObject explosion)
         {
-            GameObject go = Obj(name, null, null, "Bot");
+            GameObject go = Obj(name, null, null, "Bot", Units);
             Add<CapsuleCollider>(go, c => c.center = Vector3.up);
             Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
             Add<NavMeshAgent>(go, a => a.speed = 4.5f);
@@ -315,13 +319,13 @@ namespace Example
         /// <summary>A police or army car (CopCarAi, tag Car) as a prefab; its bumper carries the tag that hurts the player.</summary>
         static GameObject CopCar(string name, int id, string bumperTag, GameObject explosion)
         {
-            GameObject go = Obj(name, null, null, "Car");
+            GameObject go = Obj(name, null, null, "Car", Units);
             Box(go, new Vector3(2, 1.5f, 4)).center = new Vector3(0, 0.75f, 0);
             Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
             Add<NavMeshAgent>(go, a => a.speed = 12);
             Add<Animator>(go);
             Add<ItemInfo>(go, i => { i.scores = 50; i.itemType = id == 1 ? ItemType.CopCar : ItemType.MillitariCar; });
-            Box(Obj("Bumper", go.transform, null, bumperTag), new Vector3(2.2f, 1.5f, 4.4f), true).center = new Vector3(0, 0.75f, 0);
+            Box(Obj("Bumper", go.transform, null, bumperTag, Units), new Vector3(2.2f, 1.5f, 4.4f), true).center = new Vector3(0, 0.75f, 0);
             Add<CopCarAi>(go, c => { c.id = id; c.explosionPrefab = explosion; c.scoreForKill = 50; });
             return Prefab("Prefabs/" + name, go);
         }

@@ -296,7 +296,7 @@ public class ManAI : MonoBehaviour
         {
             if (other.tag != "Player")
             {
-                if (health <= 0)
+                if (healthCurrent <= 0)
                 {
                     MainConroller.Instance.taskController.IncrementItem(itemType);
                     MainConroller.Instance.taskController.IncrementItem(ItemType.Man);
@@ -304,6 +304,7 @@ public class ManAI : MonoBehaviour
                     StartCoroutine(SetInactive());
                     Destroy(gameObject);
                     Invoke("DestroyProjectile", 1.0f);
+                    return;
                 }
                 onFire = false;
                 gameObject.GetComponent<Rigidbody>().isKinematic = true;
