@@ -225,7 +225,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] bool isEnabled = true;
+        bool isEnabled = true; // kept by Instantiate, as a prefab keeps it
         public bool enabled
         {
             get { return isEnabled; }

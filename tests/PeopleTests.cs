@@ -1,0 +1,110 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.TrafficTests;
+
+namespace Game.Tests
+{
+    public class PeopleTests
+    {
+        static void Player(Vector3 at) { MainConroller.Instance.player.transform.position = at; }
+
+        [Fact]
+        public void GraphPathAndSimpleWalkersWalk()
+        {
+            Play.Level(1);
+            AI walker = Get<AI>("Walker");
+            PeopleAI woman = Get<PeopleAI>("Woman");
+            Transform stroller = GameObject.Find("Stroller").transform;
+            Vector3 w = walker.transform.position, p = woman.transform.position, s = stroller.position;
+            EngineLoop.Run(100, 0.05f);
+            Assert.StartsWith("Walk", walker.curNode.name);
+            Assert.True(Vector3.Distance(w, walker.transform.position) > 2);
+            Assert.True(Vector3.Distance(p, woman.transform.position) > 5);
+            Assert.True(Vector3.Distance(s, stroller.position) > 5);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void FindStartNodeTakesTheNearestNodeWithinFiveOrItself()
+        {
+            Play.Level(1);
+            AI walker = Get<AI>("Walker");
+            walker.transform.position = new Vector3(-4, 0.8f, 22);
+            Assert.Equal("Node1", walker.FindStartNode().name);
+            walker.transform.position = new Vector3(-40, 0, 0);
+            Assert.Same(walker.gameObject, walker.FindStartNode());
+        }
+
+        [Fact]
+        public void APushedWalkerFleesOrFallsAndComesBackOnlyWhenThePlayerIsFar()
+        {
+            Play.Level(1);
+            PeopleAI woman = Get<PeopleAI>("Woman"), old = Get<PeopleAI>("Old");
+            woman.Push(1);
+            old.Push(5);
+            EngineLoop.Run(110);
+            Assert.True(woman.gameObject.activeSelf);
+            Assert.Equal(3.3f, woman.agent.speed);
+            Assert.Equal(2, woman.GetComponent<Animator>().GetInteger("switch"));
+            Assert.False(old.gameObject.activeSelf);
+            Assert.False(old.GetComponent<Rigidbody>().isKinematic);
+            EngineLoop.Run(250, 1f);
+            Assert.False(old.gameObject.activeSelf);
+            Player(new Vector3(0, 0, 200));
+            EngineLoop.Run(250, 1f);
+            Assert.True(old.gameObject.activeSelf);
+            Assert.Equal(3, old.health);
+            Assert.False(old.on);
+            Player(Vector3.zero);
+            EngineLoop.Run(35);
+            Assert.True(old.on);
+        }
+
+        [Fact]
+        public void FarWalkersSleepAndWake()
+        {
+            Play.Level(1);
+            Player(new Vector3(0, 0, 100));
+            EngineLoop.Run(35);
+            Assert.False(GameObject.Find("Old") != null);
+            Assert.NotNull(GameObject.Find("Stroller"));
+            Player(new Vector3(0, 0, 200));
+            EngineLoop.Run(35);
+            Assert.Null(GameObject.Find("Stroller"));
+            Player(Vector3.zero);
+            EngineLoop.Run(35);
+            Assert.NotNull(GameObject.Find("Old"));
+            Assert.NotNull(GameObject.Find("Stroller"));
+        }
+
+        [Fact]
+        public void OldTownKnocksDownWalkersAndThePlayerAndRespawnsThem()
+        {
+            Play.Level(1);
+            Input.mousePosition = new Vector3(50, 705, 0);
+            Input.SetMouseButton(0, true);
+            EngineLoop.Step();
+            Input.SetMouseButton(0, false);
+            EngineLoop.Step();
+            CameraGUI gui = Get<CameraGUI>("CameraGUI");
+            Assert.Equal((4, 1), (gui.x, gui.y));
+            Assert.Equal("menu", gui.nextScene);
+
+            GameObject walker = GameObject.Find("Walker");
+            walker.transform.position = GameObject.Find("PLAYER").transform.position;
+            int score = Control.score;
+            EngineLoop.Step();
+            Assert.Equal(score + 10, Control.score);
+            GameObject ragdoll = GameObject.Find("Walker1(Clone)");
+            Assert.NotNull(ragdoll.transform.Find("WhiteBlood(Clone)"));
+            Assert.Contains(ragdoll, Hide.men);
+            EngineLoop.Run(105);
+            Assert.Null(GameObject.Find("Walker1(Clone)"));
+            Assert.True(Vector3.Distance(new Vector3(-4, 0.8f, -4), Hide.men[0].transform.position) < 0.5f);
+            Assert.True(GameObject.Find("PLAYER").GetComponent<Restart>() != null, "the scripted car ran the PLAYER down");
+            EngineLoop.Run(70);
+            Assert.NotNull(GameObject.Find("PLAYER").GetComponent<Char_TP>());
+            Assert.True(EngineLoop.Errors.Count == 0, EngineLoop.Errors.Count > 0 ? EngineLoop.Errors[0] : "");
+        }
+    }
+}
