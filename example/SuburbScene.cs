@@ -27,10 +27,10 @@ namespace Example
         /// <summary>Per level 0..30: name | description (the goal as TaskController counts it) | zone radius.</summary>
         static readonly string[] MissionTable = {
             "Free play|Free play: smash, stomp, throw and eat whatever you like for coins.|0",
-            "Street objects|Smash 10 street objects (fences, bins, lamps, hydrants, lights, umbrellas, flower beds, gravestones).|0",
+            "Street objects|Smash 10 street objects (fences, bins, lamps, hydrants, lights, umbrellas, deck chairs, flower beds, gravestones).|0",
             "Buildings|Destroy 10 buildings.|0",
             "People|Take down 15 people.|0",
-            "Street objects|Smash 60 street objects.|0",
+            "Street objects|Smash 60 street objects (the counter shows 5 a piece: 300).|0",
             "Women|Take down 10 women.|0",
             "Animals|Eat 5 animals.|0",
             "Wanted|The police are after you (2 stars): get to the marked place.|15",
@@ -38,13 +38,13 @@ namespace Example
             "Clowns|Take down 10 clowns.|0",
             "Police cars|The police are after you: wreck 5 police cars.|0",
             "Godzilla|Defeat a godzilla.|0",
-            "Street objects|Smash 100 street objects.|0",
+            "Street objects|Smash 100 street objects (the counter shows 5 a piece: 500).|0",
             "Old people|Take down 20 old people.|0",
             "Buildings|Destroy 20 buildings.|0",
             "Street objects|Smash 100 street objects.|0",
             "Wanted|The police are after you (3 stars): get to the marked place.|15",
             "Eat people|Eat 30 people.|0",
-            "Street objects|Smash 160 street objects.|0",
+            "Street objects|Smash 160 street objects (the counter shows 5 a piece: 800).|0",
             "Animals|Eat 50 animals.|0",
             "Godzillas|Defeat 2 godzillas.|0",
             "Clowns|Take down 30 clowns.|0",
@@ -151,7 +151,7 @@ namespace Example
             Box(hitBox, new Vector3(1.5f, 2, 1.5f), true).center = Vector3.up;
             Add<PlayerCollider>(hitBox, p => { p.explosionPrefab = explosion; p.playerTransform = player.transform; p.PlayerRB = body; p.objphys = phys; p.deathA = Clip("death"); });
             Add<SpriteRenderer>(Obj("Marker", player.transform, new Vector3(0, 100, 0))).gameObject.AddComponent<iAmYourMarck>();
-            GameObject weapon = Obj("BazookaWeapon", player.transform, new Vector3(0.5f, 2, 0.5f));
+            GameObject weapon = Obj("BazookaWeapon", player.transform, new Vector3(0.5f, 2.5f, 1));
             GameObject peeParticles = Obj("PeeParticles", player.transform);
             Add<ParticleSystem>(peeParticles);
             peeParticles.SetActive(false);
@@ -183,7 +183,7 @@ namespace Example
             Set(control, "healthIndicator", health);
             control.bazooka = weapon;
             weapon.SetActive(false);
-            control.bazookaButton = Btn("Bazooka", hud, null, false).gameObject;
+            control.bazookaButton = Btn("Bazooka", hud, control.FireBazooka, false).gameObject;
             Btn("Attack", hud, phys.HitEnemy);
             Btn("Stomp", hud, phys.HitDown);
             Btn("Grab", hud, phys.HitEnemyZah);
@@ -257,6 +257,7 @@ namespace Example
             tutorial.SetActive(false);
             control.tutorial = tutorial;
 
+            Hud(world, control, cam, explosion, pools);
             Pickups(world);
             Traffic(world);
             People(world);

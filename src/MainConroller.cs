@@ -32,6 +32,10 @@ public class MainConroller : MonoBehaviour
 
     void ShowWinMenu()
     {
+        if (winMenu.gameObject.activeSelf)
+        {
+            return;
+        }
         Control.control.SetPause(true);
         if (PlayerData.missionLevel == PlayerData.highestLevel  && PlayerData.missionLevel < 30)
         {
@@ -86,7 +90,10 @@ public class MainConroller : MonoBehaviour
     {      
         Control.control.SetPause(false);
         Play();
-        PlayerData.missionLevel += 1;
+        if (PlayerData.missionLevel < 30)
+        {
+            PlayerData.missionLevel += 1;
+        }
         PlayerData.instance.SaveData();
 
         SceneManager.LoadScene("suburbScene");

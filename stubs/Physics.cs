@@ -147,7 +147,9 @@ namespace UnityEngine
             }
             if (floor > float.MinValue && bottom <= floor)
             {
-                transform.position += Vector3.up * (floor - bottom);
+                // Set exactly, so a controller standing still keeps the very same height each frame.
+                Vector3 p = transform.position, s = transform.lossyScale;
+                transform.position = new Vector3(p.x, floor - (transform.rotation * Vector3.Scale(s, center)).y + height / 2f * Mathf.Abs(s.y), p.z);
                 isGrounded = true;
                 return CollisionFlags.Below;
             }
@@ -243,13 +245,14 @@ namespace UnityEngine
         internal static void SendTriggers()
         {
             List<Collider> all = All();
+            List<bool> body = all.ConvertAll(HasBody);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
                     if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
-                    if (!(HasBody(a) || HasBody(b)) || !a.Overlaps(b)) continue;
+                    if (!(body[i] || body[j]) || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                 }
             foreach (var pair in now)
