@@ -24,9 +24,9 @@ namespace Example
                 Add<AI>(man, a => { a.speed = 1; a.doesActions = true; });
             }
 
-            // Path walkers go forward, back or stay on their path of four points.
+            // Path walkers go forward, back or stay on their path of four points (beyond a bazooka blast at the crate).
             Transform path = Obj("WalkPath", world).transform;
-            Vector3[] points = { new Vector3(-10, 0, -15), new Vector3(10, 0, -15), new Vector3(10, 0, -30), new Vector3(-10, 0, -30) };
+            Vector3[] points = { new Vector3(-30, 0, -15), new Vector3(-10, 0, -15), new Vector3(-10, 0, -30), new Vector3(-30, 0, -30) };
             foreach (Vector3 p in points) Obj("Point", path, p);
             Transform people = Add<Optimiser>(Obj("People", world), o => o.player = player).transform;
             foreach (var (name, at, type) in new[] { ("Woman", points[0], ItemType.Woman), ("Old", points[2], ItemType.Old) })

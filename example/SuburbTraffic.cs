@@ -38,7 +38,7 @@ namespace Example
             Add<CarDriver1>(driver1[0], d => { d.car1 = driver1[0]; d.car2 = driver1[1]; d.speedMove = 0.2f; d.speedRotation = 0.1f; });
 
             // A house that breaks into a 2x2x2 grid of debris cubes, and a bin the player can push.
-            GameObject house = Obj("House", world, new Vector3(25, 0, 0), "Destroyable");
+            GameObject house = Obj("House", world, new Vector3(25, 0, -20), "Destroyable");
             Box(house, new Vector3(6, 6, 6)).center = new Vector3(0, 3, 0);
             Add<MeshRenderer>(house);
             Add<ItemInfo>(house, i => { i.scores = 30; i.itemType = ItemType.Building; i.soundOnHit = "hit"; });
@@ -46,7 +46,7 @@ namespace Example
             grid.x = 2; grid.y = 2; grid.z = 2; grid.offset = new Vector3(-3, 0, -3);
             Add<DestroyableBuild>(house, d => d.buildXYZ = grid);
             Add<ItemRegeneration>(house, r => r.regenerateIfPlayerFarThen = 50);
-            GameObject bin = Obj("Bin", world, new Vector3(8, 0, 8), "IsDynamic");
+            GameObject bin = Obj("Bin", world, new Vector3(-12, 0, -8), "IsDynamic");
             Box(bin, Vector3.one).center = new Vector3(0, 0.5f, 0);
             Add<ItemInfo>(bin, i => { i.scores = 5; i.itemType = ItemType.Bin; });
             Add<ItemRegeneration>(bin, r => r.regenerateIfPlayerFarThen = 50);

@@ -111,7 +111,7 @@ namespace Game.Tests
             Assert.False(house.GetComponent<MeshRenderer>().enabled);
             Assert.False(house.GetComponent<BoxCollider>().enabled);
             Assert.Equal(8, CubeManager.Instance.liveCube.Count);
-            Assert.Equal(new Vector3(23, 1, -2), CubeManager.Instance.liveCube[0].transform.position);
+            Assert.Equal(new Vector3(23, 1, -22), CubeManager.Instance.liveCube[0].transform.position);
             EngineLoop.Run(50, 0.05f);
             Assert.Empty(CubeManager.Instance.liveCube);
             Assert.Equal(8, CubeManager.Instance.UnActiveCube.Count);
@@ -124,12 +124,12 @@ namespace Game.Tests
             bin.transform.position += Vector3.right * 3;
             EngineLoop.Run(250, 1f);
             Assert.False(house.GetComponent<MeshRenderer>().enabled);
-            Assert.NotEqual(new Vector3(8, 0, 8), bin.transform.position);
+            Assert.NotEqual(new Vector3(-12, 0, -8), bin.transform.position);
             Player(new Vector3(0, 0, -200));
             EngineLoop.Run(250, 1f);
             Assert.True(house.GetComponent<MeshRenderer>().enabled);
             Assert.True(house.GetComponent<BoxCollider>().enabled);
-            Assert.Equal(new Vector3(8, 0, 8), bin.transform.position);
+            Assert.Equal(new Vector3(-12, 0, -8), bin.transform.position);
         }
     }
 }
