@@ -221,6 +221,7 @@ namespace Game.Tests
         public void PickupsSpawnInARingUpToTheLimitAndGoBackWhenFarThePoolsGrowing()
         {
             Level1Unhurt();
+            Player.position = new Vector3(-500, 0, -500);  // open ground, away from the world's buildings
             EngineLoop.Run(25 * 50);
             List<GameObject> near = ActivePickups();
             Assert.Equal(10, near.Count);
