@@ -188,7 +188,7 @@ namespace Game.Tests
             Assert.Equal(men + 1, MainConroller.Instance.taskController.CurrentMan);
             EngineLoop.Run(160);
             Assert.False(cop.gameObject.activeSelf);
-            EngineLoop.Run(240 * 50 - 160);
+            EngineLoop.Run(237, 1f);                      // the rest of the 240 s in one-second frames
             Assert.True(cop.gameObject.activeSelf);
             Assert.Equal(cop.health, cop.healthCurrent);
             Assert.True(cop.isOn);
