@@ -246,13 +246,15 @@ namespace UnityEngine
         {
             List<Collider> all = All();
             List<bool> body = all.ConvertAll(HasBody);
+            List<Vector3> min = all.ConvertAll(c => c.Min), max = all.ConvertAll(c => c.Max);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
-                    if (!(body[i] || body[j]) || !a.Overlaps(b)) continue;
+                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !(body[i] || body[j])) continue;
+                    if (min[i].x > max[j].x || max[i].x < min[j].x || min[i].z > max[j].z || max[i].z < min[j].z) continue;
+                    if (min[i].y > max[j].y || max[i].y < min[j].y || !a.Overlaps(b)) continue;
                     now.Add((a, b));
                 }
             foreach (var pair in now)
