@@ -74,6 +74,9 @@ namespace UnityEngine
 
         internal static void BeginLoad() { loading = true; }
 
+        /// <summary>The scripts as of the last Start pass: only a Start can add one that the frame's messages reach.</summary>
+        static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+
         static List<MonoBehaviour> Behaviours()
         {
             var list = new List<MonoBehaviour>();
@@ -89,7 +92,8 @@ namespace UnityEngine
             while (any)
             {
                 any = false;
-                foreach (MonoBehaviour m in Behaviours())
+                behaviours = Behaviours();
+                foreach (MonoBehaviour m in behaviours)
                 {
                     State s = Of(m);
                     if (!s.awoken || s.started || !m.isActiveAndEnabled || m.destroyed) continue;
@@ -103,7 +107,7 @@ namespace UnityEngine
 
         static void SendAll(string message)
         {
-            foreach (MonoBehaviour m in Behaviours())
+            foreach (MonoBehaviour m in behaviours)
                 if (!m.destroyed && Of(m).started && m.isActiveAndEnabled) Messages.Send(m, message);
         }
 
@@ -137,7 +141,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) go.destroyed = true;
             foreach (Component c in pendingLoad) c.destroyed = true;
-            objects.Clear(); pendingLoad.Clear(); pendingDestroy.Clear(); delayedDestroy.Clear();
+            objects.Clear(); pendingLoad.Clear(); pendingDestroy.Clear(); delayedDestroy.Clear(); behaviours.Clear();
             states = new ConditionalWeakTable<Component, State>();
             loading = false;
             Errors.Clear();
