@@ -273,7 +273,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, endOfFrame;
-        internal string method;
         internal int resumeFrame;
         internal float resumeTime;
         internal object waitFor;
@@ -291,17 +290,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, method = MethodName(routine) };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             Advance(co);
             if (!co.done) running.Add(co);
             return co;
-        }
-
-        static string MethodName(IEnumerator routine)
-        {
-            string n = routine.GetType().Name;
-            return n.StartsWith("<") ? n.Substring(1, n.IndexOf('>') - 1) : n;
         }
 
         static void Advance(Coroutine co)
@@ -351,10 +344,6 @@ namespace UnityEngine
         }
 
         internal static void Stop(Coroutine co) { if (co != null) { co.done = true; running.Remove(co); } }
-        internal static void StopNamed(MonoBehaviour owner, string method)
-        {
-            foreach (Coroutine co in running.ToArray()) if (co.owner == (object)owner && co.method == method) Stop(co);
-        }
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine co in running.ToArray()) if (co.owner == (object)owner) Stop(co);
@@ -387,10 +376,6 @@ namespace UnityEngine
         internal static void Cancel(MonoBehaviour owner, string method)
         {
             entries.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return entries.Exists(e => e.owner == (object)owner && e.method == method);
         }
         internal static void Clear() { entries.Clear(); }
     }
@@ -485,11 +470,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
 
         internal static void BeginFrame(float dt)
         {
@@ -497,12 +480,11 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            unscaledTime += dt;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = unscaledDeltaTime = time = 0;
             frameCount = 0;
             timeScale = 1f;
         }

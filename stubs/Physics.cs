@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         // World-space shape: a sphere (radius >= 0) or an axis-aligned box.
         internal virtual bool IsSphere { get { return false; } }
@@ -122,7 +121,6 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
-        public bool isGrounded { get; private set; }
         internal override bool IsSphere { get { return true; } }
         internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal override float WorldRadius { get { return Mathf.Max(radius, height / 2f) * MaxAbs(transform.lossyScale); } }
@@ -133,7 +131,6 @@ namespace UnityEngine
             if (!enabled) return CollisionFlags.None;
             float oldBottom = Bottom;
             transform.position += motion;
-            isGrounded = false;
             Vector3 c = WorldCenter;
             float bottom = Bottom;
             float floor = float.MinValue;
@@ -150,7 +147,6 @@ namespace UnityEngine
                 // Set exactly, so a controller standing still keeps the very same height each frame.
                 Vector3 p = transform.position, s = transform.lossyScale;
                 transform.position = new Vector3(p.x, floor - (transform.rotation * Vector3.Scale(s, center)).y + height / 2f * Mathf.Abs(s.y), p.z);
-                isGrounded = true;
                 return CollisionFlags.Below;
             }
             return CollisionFlags.None;
@@ -303,7 +299,6 @@ namespace UnityEngine.AI
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
         public void Stop() { isStopped = true; }
         public void Resume() { isStopped = false; }
-        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; } }
 
         internal void Walk(float dt)
         {
