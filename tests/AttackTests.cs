@@ -1,33 +1,12 @@
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     /// <summary>Attacks (ObjectPhysics, the HUD's attack buttons) and being hit (PlayerCollider), level 1.</summary>
     public class AttackTests
     {
-        internal static List<ItemType> items;
-
-        /// <summary>Level 1 with the player put at a spot (facing +z) and the mission items it counts from then on.</summary>
-        internal static GameObject At(float x, float z)
-        {
-            Play.Level(1);
-            GameObject player = MainConroller.Instance.player;
-            player.transform.position = new Vector3(x, 0, z);
-            items = new List<ItemType>();
-            MainConroller.Instance.taskController.ItemIncremented += items.Add;
-            EngineLoop.Step();
-            return player;
-        }
-
-        internal static string[] Popups()
-        {
-            return GameObject.Find("Pools/Popup").GetComponentsInChildren<InGamePopup>().Select(p => p.text.text).ToArray();
-        }
-
-        static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
         [Fact]
         public void AttackKnocksDownThePedestrianInReachForScoreAndAggro()
@@ -113,7 +92,7 @@ namespace Game.Tests
             GameObject player = At(-8, 11);
             PlayerData.attak1lvl = 11;
             Play.Tap("Attack");
-            Assert.False(GameObject.Find("Shop").GetComponent<MeshRenderer>().enabled);
+            Assert.False(Find<MeshRenderer>("Shop").enabled);
             Assert.Equal(12, CubeManager.Instance.liveCube.Count);
             Assert.Equal(25, Control.score);
             Assert.False(player.GetComponent<Char_TP>().enabled);

@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     public class HudTests
     {
         static GameObject Player { get { return MainConroller.Instance.player; } }
-        static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
         static string Last(AudioSource s) { return s.played.Count == 0 ? null : s.played[s.played.Count - 1]?.name; }
         static void Click() { Input.SetMouseButton(0, true); EngineLoop.Step(); Input.SetMouseButton(0, false); EngineLoop.Step(); }
 
@@ -45,7 +45,7 @@ namespace Game.Tests
             Assert.InRange(Control.score, coins + 30, int.MaxValue);   // the crate's 30, and whatever else is in the blast
             Assert.Equal(Control.score + "", Find<Text>("Coins").text);
             Assert.NotNull(GameObject.Find("Explosion(Clone)"));
-            Assert.Equal(2, GameObject.Find("Crate").GetComponent<Rigidbody>().velocity.magnitude, 2);
+            Assert.Equal(2, Find<Rigidbody>("Crate").velocity.magnitude, 2);
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -178,10 +178,10 @@ namespace Game.Tests
 
             Input.mousePosition = new Vector3(640, 360, 0);
             Input.SetMouseButton(0, true);
-            UI.ButtonPick(GameObject.Find("GUICamera").GetComponent<Camera>(), 0);
+            UI.ButtonPick(Find<Camera>("GUICamera"), 0);
             Assert.Equal("GuiPause", UI.button);
             Input.SetMouseButton(0, false);
-            UI.ButtonPick(GameObject.Find("GUICamera").GetComponent<Camera>(), 0);
+            UI.ButtonPick(Find<Camera>("GUICamera"), 0);
             Assert.Equal(1, UI.butt);
             Assert.Empty(EngineLoop.Errors);
         }

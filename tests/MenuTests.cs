@@ -7,12 +7,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     public class MenuTests
     {
-        static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
         static Canvas Banner { get { return Find<Canvas>("BannerCanvas"); } }
 
         /// <summary>Runs frames until the condition holds (WWW finishes on a background task).</summary>

@@ -1,19 +1,17 @@
 using UnityEngine;
 using Xunit;
-using static Game.Tests.TrafficTests;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     public class PeopleTests
     {
-        static void Player(Vector3 at) { MainConroller.Instance.player.transform.position = at; }
-
         [Fact]
         public void GraphPathAndSimpleWalkersWalk()
         {
             Play.Level(1);
-            AI walker = Get<AI>("Walker");
-            PeopleAI woman = Get<PeopleAI>("Woman");
+            AI walker = Find<AI>("Walker");
+            PeopleAI woman = Find<PeopleAI>("Woman");
             Transform stroller = GameObject.Find("Stroller").transform;
             Vector3 w = walker.transform.position, p = woman.transform.position, s = stroller.position;
             EngineLoop.Run(100, 0.05f);
@@ -28,7 +26,7 @@ namespace Game.Tests
         public void FindStartNodeTakesTheNearestNodeWithinFiveOrItself()
         {
             Play.Level(1);
-            AI walker = Get<AI>("Walker");
+            AI walker = Find<AI>("Walker");
             walker.transform.position = new Vector3(-4, 0.8f, 22);
             Assert.Equal("Node1", walker.FindStartNode().name);
             walker.transform.position = new Vector3(-40, 0, 0);
@@ -39,7 +37,7 @@ namespace Game.Tests
         public void APushedWalkerFleesOrFallsAndComesBackOnlyWhenThePlayerIsFar()
         {
             Play.Level(1);
-            PeopleAI woman = Get<PeopleAI>("Woman"), old = Get<PeopleAI>("Old");
+            PeopleAI woman = Find<PeopleAI>("Woman"), old = Find<PeopleAI>("Old");
             woman.Push(1);
             old.Push(5);
             EngineLoop.Run(110);
@@ -86,7 +84,7 @@ namespace Game.Tests
             EngineLoop.Step();
             Input.SetMouseButton(0, false);
             EngineLoop.Step();
-            CameraGUI gui = Get<CameraGUI>("CameraGUI");
+            CameraGUI gui = Find<CameraGUI>("CameraGUI");
             Assert.Equal((4, 1), (gui.x, gui.y));
             Assert.Equal("menu", gui.nextScene);
 
@@ -101,9 +99,9 @@ namespace Game.Tests
             EngineLoop.Run(105);
             Assert.Null(GameObject.Find("Walker1(Clone)"));
             Assert.True(Vector3.Distance(new Vector3(-4, 0.8f, -4), Hide.men[0].transform.position) < 0.5f);
-            Assert.True(GameObject.Find("PLAYER").GetComponent<Restart>() != null, "the scripted car ran the PLAYER down");
+            Assert.True(Find<Restart>("PLAYER") != null, "the scripted car ran the PLAYER down");
             EngineLoop.Run(70);
-            Assert.NotNull(GameObject.Find("PLAYER").GetComponent<Char_TP>());
+            Assert.NotNull(Find<Char_TP>("PLAYER"));
             Assert.True(EngineLoop.Errors.Count == 0, EngineLoop.Errors.Count > 0 ? EngineLoop.Errors[0] : "");
         }
     }

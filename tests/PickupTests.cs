@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static Game.Tests.AttackTests;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
@@ -66,7 +66,7 @@ namespace Game.Tests
             Assert.Contains("+30", Popups());
             Assert.Equal(new[] { ItemType.Coin, ItemType.FuelAutomat }, items);
             Assert.NotNull(GameObject.Find("Fire(Clone)"));
-            Assert.True(GameObject.Find("FuelAutomat/Blast1").GetComponent<ParticleSystem>().isPlaying);
+            Assert.True(Find<ParticleSystem>("FuelAutomat/Blast1").isPlaying);
             player.transform.position = Vector3.zero;
             EngineLoop.Run(80);
             Assert.Null(GameObject.Find("FuelAutomat/Blast1"));

@@ -1,6 +1,8 @@
 // Test harness: a clean engine, the example's scenes, and a player's taps.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Example;
 using UnityEngine;
@@ -67,6 +69,31 @@ namespace Game.Tests
                 Tap("Free"); Tap("Suburb"); Tap("Level" + level);
             }
             EngineLoop.Step();
+        }
+
+        /// <summary>The component T on the active object of that name or path.</summary>
+        public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+        public static void Player(Vector3 at) { MainConroller.Instance.player.transform.position = at; }
+
+        /// <summary>The mission items counted since the last At.</summary>
+        public static List<ItemType> items;
+
+        /// <summary>Level 1 with the player put at a spot (facing +z) and the mission items it counts from then on.</summary>
+        public static GameObject At(float x, float z)
+        {
+            Level(1);
+            GameObject player = MainConroller.Instance.player;
+            Player(new Vector3(x, 0, z));
+            items = new List<ItemType>();
+            MainConroller.Instance.taskController.ItemIncremented += items.Add;
+            EngineLoop.Step();
+            return player;
+        }
+
+        public static string[] Popups()
+        {
+            return GameObject.Find("Pools/Popup").GetComponentsInChildren<InGamePopup>().Select(p => p.text.text).ToArray();
         }
     }
 }

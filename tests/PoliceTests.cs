@@ -152,7 +152,7 @@ namespace Game.Tests
             Player.position = dog.transform.position + Vector3.right * 6;
             EngineLoop.Run(130);
             Assert.Equal(1, dog.state);
-            Assert.Equal("soundDog", GameObject.Find("soundDog").GetComponent<AudioSource>().played.Last().name);
+            Assert.Equal("soundDog", Play.Find<AudioSource>("soundDog").played.Last().name);
             Assert.Empty(EngineLoop.Errors);
         }
 

@@ -1,26 +1,25 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Play;
 
 namespace Game.Tests
 {
     public class TrafficTests
     {
-        public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
         static CarAI Car(string name) { return GameObject.Find("Traffic").transform.Find(name).GetComponent<CarAI>(); }
-        static void Player(Vector3 at) { MainConroller.Instance.player.transform.position = at; }
 
         [Fact]
         public void CarsFollowTheRoadLoopAndScriptedCarsTheirPoints()
         {
             Play.Level(1);
-            Vector3 path = Get<Transform>("pointCar").position, path1 = Get<Transform>("1pointCar").position;
+            Vector3 path = Find<Transform>("pointCar").position, path1 = Find<Transform>("1pointCar").position;
             EngineLoop.Run(60, 0.05f);
             Assert.Equal("Node3", Car("Car0").curNode.name);
             Assert.True(Car("Car0").transform.position.x > 0);
             Assert.True(Car("Car8").transform.position.x < -10);
-            Assert.True(Get<Transform>("pointCar").position.x > path.x + 10, "CarDriver heads for point1");
-            Assert.True(Get<Transform>("1pointCar").position.z > path1.z + 10, "CarDriver1 runs its points backwards");
+            Assert.True(Find<Transform>("pointCar").position.x > path.x + 10, "CarDriver heads for point1");
+            Assert.True(Find<Transform>("1pointCar").position.z > path1.z + 10, "CarDriver1 runs its points backwards");
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -30,7 +29,7 @@ namespace Game.Tests
         public void ACarStopsAtTheRedLightThenGoesOnAndPassesTheGreen(bool red)
         {
             Play.Level(1);
-            if (!red) Get<TrafficLight>("TrafficLight").changeColour();
+            if (!red) Find<TrafficLight>("TrafficLight").changeColour();
             CarAI car = Car("Car0");
             float slowest = 6;
             for (int i = 0; i < 200 && car.curNode.name != "Node5"; i++) { EngineLoop.Step(0.05f); if (car.curNode.name == "Node4") slowest = Mathf.Min(slowest, car.speed); }
