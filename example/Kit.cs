@@ -72,6 +72,12 @@ namespace Example
             return Add<SphereCollider>(go, c => { c.radius = radius; c.isTrigger = trigger; });
         }
 
+        /// <summary>A rigidbody that only carries triggers: kinematic, no gravity.</summary>
+        public static Rigidbody Kinematic(GameObject go)
+        {
+            return Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
+        }
+
         /// <summary>An inspector value of a serialized private field.</summary>
         public static T Set<T>(T c, string field, object value) where T : Component
         {

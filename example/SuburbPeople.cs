@@ -57,7 +57,7 @@ namespace Example
         {
             GameObject go = Obj(name, parent, at, tag);
             Add<CapsuleCollider>(go, c => { c.center = Vector3.up; c.isTrigger = true; });
-            Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
+            Kinematic(go);
             Add<Animator>(go);
             Add<AudioSource>(go);
             return go;

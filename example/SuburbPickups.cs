@@ -2,8 +2,6 @@
 // origin, facing +z). Ahead: coin, mushroom, health, ammo. Left: a pedestrian, a bot, a building.
 // Right: a parked car, a cop car, a military car. Behind: the fuel automat, a bench, the quest box
 // and its zone. The bodies and moving cars are the traffic's (SuburbPeople.cs, SuburbTraffic.cs).
-using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using static Example.Kit;
@@ -69,8 +67,7 @@ namespace Example
             Box(building, new Vector3(4, 6, 4)).center = new Vector3(0, 3, 0);
             Add<MeshRenderer>(building);
             Add<ItemInfo>(building, i => { i.scores = 25; i.itemType = ItemType.Building; i.soundOnHit = "shot"; });
-            Add<DestroyableBuild>(building, d => d.buildXYZ = (CubeManager.Bulidxyz)Activator.CreateInstance(typeof(CubeManager.Bulidxyz),
-                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 2, 3, 2, new Vector3(-2, 0, -2) }, null));
+            Add<DestroyableBuild>(building, d => d.buildXYZ = Grid(2, 3, 2, new Vector3(-2, 0, -2)));
 
             // Parked in reach: a car (its Way is the bot's nodes; it never drives), a cop car and a military car.
             // The moving cars are the traffic's, on the road loop to the north (z 25..55).
@@ -85,6 +82,14 @@ namespace Example
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab), at, Quaternion.identity);
             go.transform.SetParent(parent);
             return go;
+        }
+
+        /// <summary>The grid of debris cubes a building breaks into (its constructor is private).</summary>
+        static CubeManager.Bulidxyz Grid(int x, int y, int z, Vector3 offset)
+        {
+            var grid = (CubeManager.Bulidxyz)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(CubeManager.Bulidxyz));
+            grid.x = x; grid.y = y; grid.z = z; grid.offset = offset;
+            return grid;
         }
 
         /// <summary>A pickup placed in the world ahead of the start: hides when taken, comes back after 240 s.</summary>
@@ -115,7 +120,7 @@ namespace Example
         static void ParkedCar(Transform world, Vector3 at, GameObject way, GameObject explosion)
         {
             GameObject car = Obj("Car", world, at);
-            Add<Rigidbody>(car, r => { r.isKinematic = true; r.useGravity = false; });
+            Kinematic(car);
             GameObject body = Obj("Body", car.transform, at, "Car");
             Sphere(body, 2, true).center = new Vector3(0, 0.75f, 0);
             Add<ItemInfo>(body, i => { i.scores = 15; i.itemType = ItemType.Car; i.soundOnHit = "shot"; });

@@ -26,9 +26,8 @@ namespace Example
         /// <summary>A bot of the street, placed as a copy of the cop prefab: wanders the waypoints, chases and attacks when near; with headButted over 2 it flees instead.</summary>
         static void StreetBot(string name, Transform world, GameObject node, string type, ItemType item, int headButted)
         {
-            GameObject go = Object.Instantiate(Resources.Load("Prefabs/Cop") as GameObject, node.transform.position, Quaternion.identity);
+            GameObject go = Spawn("Prefabs/Cop", world, node.transform.position);
             go.name = name;
-            go.transform.SetParent(world, true);
             ManAI ai = go.GetComponent<ManAI>();
             ai.state = 0; ai.agroDistanse = 15; ai.itsCop = false; ai.id = 9; ai.typeName = type; ai.curNode = node;
             ai.itemType = item; ai.headButted = headButted; ai.health = 40; ai.damage = 5; ai.scoresForKilling = 7;

@@ -132,7 +132,7 @@ namespace Example
             GameObject player = Obj("PLAYER", null, Vector3.zero, "Player", IgnoreRaycast);
             main.player = player;
             Add<CharacterController>(player, c => c.center = Vector3.up);
-            Rigidbody body = Add<Rigidbody>(player, r => { r.isKinematic = true; r.useGravity = false; });
+            Rigidbody body = Kinematic(player);
             Sphere(player, 3, true).center = new Vector3(0, 1, 2);
             Add<AudioSource>(player);
             Char_TP tp = Add<Char_TP>(player, t =>
@@ -299,7 +299,7 @@ namespace Example
         {
             GameObject go = Obj(name, null, null, "Bot", Units);
             Add<CapsuleCollider>(go, c => c.center = Vector3.up);
-            Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
+            Kinematic(go);
             Add<NavMeshAgent>(go, a => a.speed = 4.5f);
             GameObject bar = Obj("HealthBar", go.transform, new Vector3(0, 2.5f, 0));
             HealthIndicator indicator = Add<HealthIndicator>(bar, h =>
@@ -322,7 +322,7 @@ namespace Example
         {
             GameObject go = Obj(name, null, null, "Car", Units);
             Box(go, new Vector3(2, 1.5f, 4)).center = new Vector3(0, 0.75f, 0);
-            Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
+            Kinematic(go);
             Add<NavMeshAgent>(go, a => a.speed = 12);
             Add<Animator>(go);
             Add<ItemInfo>(go, i => { i.scores = 50; i.itemType = id == 1 ? ItemType.CopCar : ItemType.MillitariCar; });

@@ -42,9 +42,7 @@ namespace Example
             Box(house, new Vector3(6, 6, 6)).center = new Vector3(0, 3, 0);
             Add<MeshRenderer>(house);
             Add<ItemInfo>(house, i => { i.scores = 30; i.itemType = ItemType.Building; i.soundOnHit = "hit"; });
-            var grid = (CubeManager.Bulidxyz)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(CubeManager.Bulidxyz));
-            grid.x = 2; grid.y = 2; grid.z = 2; grid.offset = new Vector3(-3, 0, -3);
-            Add<DestroyableBuild>(house, d => d.buildXYZ = grid);
+            Add<DestroyableBuild>(house, d => d.buildXYZ = Grid(2, 2, 2, new Vector3(-3, 0, -3)));
             Add<ItemRegeneration>(house, r => r.regenerateIfPlayerFarThen = 50);
             GameObject bin = Obj("Bin", world, new Vector3(-12, 0, -8), "IsDynamic");
             Box(bin, Vector3.one).center = new Vector3(0, 0.5f, 0);
@@ -80,7 +78,7 @@ namespace Example
             Add<MeshRenderer>(body);
             Add<ItemInfo>(body, i => { i.scores = 20; i.itemType = ItemType.Car; i.soundOnHit = "hit"; });
             GameObject front = Part("Front", car.transform, 3, "CarAttack", 1.6f);
-            Add<Rigidbody>(front, r => { r.isKinematic = true; r.useGravity = false; });
+            Kinematic(front);
             CarTrigger trigger = Add<CarTrigger>(front);
             Add<BotStop>(front);
             Add<CarColZad>(Part("Back", car.transform, -3, "CarBack", 1.6f), z => z.carTR = trigger);
@@ -94,7 +92,7 @@ namespace Example
                 Box(Obj(prefix + i, world, corner + new Vector3(i == 1 || i == 2 ? width : 0, 0, i < 2 ? 0 : depth)), Vector3.one * 2, true);
             GameObject car = Obj(prefix + "Car", world, corner);
             Box(car, new Vector3(2, 1.2f, 2), true);
-            Add<Rigidbody>(car, r => { r.isKinematic = true; r.useGravity = false; });
+            Kinematic(car);
             Add<AudioSource>(car);
             Add<ObjHit>(car, o => o.deathA = Clip("death"));
             GameObject shell = Obj(prefix + "Shell", world, car.transform.position);
