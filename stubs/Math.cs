@@ -458,7 +458,7 @@ namespace UnityEngine
 
         public static void InitState(int seed) => _rng = new System.Random(seed);
 
-        internal static void ResetState() => _rng = new System.Random();
+        internal static void ResetState() => _rng = new System.Random(0); // the same sequence after each reset
 
         // In [0, 1], both ends included.
         public static float value => _rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);

@@ -48,6 +48,7 @@ namespace Game.Tests
         public void FiveStarsPulseThenStayAndEveryForceSpawnsOnTheGroundAroundThePlayer()
         {
             Level1Unhurt();
+            Player.position = new Vector3(-500, 0, -500);  // open ground, away from the world's buildings
             Cops.aggroLvl = Cops.forStars5 + 1;
             RunWatchingSpawns(1.5f);
             shown.Clear();
