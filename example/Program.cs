@@ -16,7 +16,7 @@ namespace Example
         {
             Scenes.Register();
             SceneManager.LoadScene("menu");
-            EngineLoop.Step();
+            EngineLoop.Run(2); // the load, then the frame in which its scripts start
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -33,8 +33,10 @@ namespace Example
             switch (w[0])
             {
                 case "tap":
+                    Button tapped = w.Length < 2 ? null : Kit.FindButton(w[1]);
                     if (w.Length < 2 || !Kit.Tap(w[1])) return false;
                     EngineLoop.Step();
+                    if (tapped == null) EngineLoop.Step(); // a scene was loaded: its scripts start before the next command
                     return true;
                 case "press":
                 case "release":

@@ -11,7 +11,7 @@ namespace Example
 {
     public static partial class Scenes
     {
-        /// <summary>Settings, not fixed values: the bundle identifier and the cross-promo server URL.</summary>
+        /// <summary>Settings, not fixed values: the bundle identifier, the cross-promo server URL and the build kind.</summary>
         public static string AppId { get { return Setting("GAME_APP_ID", "com.studioalpha.monstercity"); } }
         public static string CrossPromoUrl { get { return Setting("GAME_CROSS_PROMO_URL", ""); } }
 
@@ -24,6 +24,7 @@ namespace Example
         public static void Register()
         {
             Application.identifier = AppId;
+            Debug.isDebugBuild = Setting("GAME_DEBUG_BUILD", "1") != "0";
             SceneManager.Register("menu", Menu);
             SceneManager.Register("suburbScene", Suburb);
             SceneManager.Register("oldTown", OldTown);

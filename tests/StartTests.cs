@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +22,33 @@ namespace Game.Tests
             Vector3 end = MainConroller.Instance.player.transform.position;
             Assert.True(Vector3.Distance(start, end) > 10, "the player did not walk: " + end);
             Assert.Equal(0f, end.y, 2);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TheStartsFirstTapsReachStartedScenesAndAReleaseBuildShowsTheSdkAd()
+        {
+            Environment.SetEnvironmentVariable("GAME_DEBUG_BUILD", "0");
+            TextReader stdin = Console.In;
+            TextWriter stdout = Console.Out;
+            var log = new StringWriter();
+            try
+            {
+                Play.Fresh();
+                Console.SetIn(new StringReader("tap Facebook\ntap Missions\ntap Suburb\ntap Grab\nwait 5\nquit\n"));
+                Console.SetOut(log);
+                Example.Program.Main();
+            }
+            finally
+            {
+                Console.SetIn(stdin);
+                Console.SetOut(stdout);
+                Environment.SetEnvironmentVariable("GAME_DEBUG_BUILD", null);
+            }
+            Assert.StartsWith("http://m.facebook.com/sharer.php", Assert.Single(Application.openedURLs));
+            Assert.Contains("interstitial shown", log.ToString());
+            Assert.Null(GameObject.Find("AdCanvas"));
+            Assert.Equal(1, Time.timeScale);
             Assert.Empty(EngineLoop.Errors);
         }
     }
