@@ -41,6 +41,7 @@ public class CarOptimizer : MonoBehaviour
                     if (carAI[i].on)
                     {
                         carAI[i].on = false;
+                        carAI[i].onfire = false;
                         goS[i].SetActive(false);
                     }
                 }

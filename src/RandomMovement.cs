@@ -6,7 +6,7 @@ public class RandomMovement : MonoBehaviour
     CharacterController character;
     float randomValue;
 
-    void Start()
+    void OnEnable()
     {
         character = GetComponent<CharacterController>();
         StartCoroutine(RandomMove());

@@ -55,6 +55,19 @@ namespace Game.Tests
             EngineLoop.Run(120, 1f);
             Assert.True(Shown("World/Coin") && Shown("World/Mushroom"));
             Assert.Equal(10, Control.score);
+
+            // The returned mushroom makes the player drift again; the health pack still cures it.
+            player.transform.position = new Vector3(2.5f, 0, 10);
+            float heading = player.transform.eulerAngles.y;
+            EngineLoop.Run(100);
+            Assert.True(Dizzy());
+            Assert.NotEqual(heading, player.transform.eulerAngles.y);
+            player.transform.position = new Vector3(0, 0, 14);
+            EngineLoop.Step();
+            heading = player.transform.eulerAngles.y;
+            EngineLoop.Run(100);
+            Assert.False(Dizzy());
+            Assert.Equal(heading, player.transform.eulerAngles.y);
             Assert.Empty(EngineLoop.Errors);
         }
 

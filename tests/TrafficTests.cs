@@ -66,6 +66,8 @@ namespace Game.Tests
         {
             Play.Level(1);
             Car("Car8").DestrCar();
+            Car("Car0").FireStop(10); // hit the player, then put to sleep before its fire is out
+            Car("Car0").StopAndGo(10);
             Player(new Vector3(0, 0, -200));
             EngineLoop.Run(30, 0.05f);
             Assert.Empty(GameObject.Find("Traffic").GetComponentsInChildren<CarAI>());
@@ -74,6 +76,9 @@ namespace Game.Tests
             for (int s = 0; s < 4; s++) { EngineLoop.Run(20, 0.05f); awake[s] = GameObject.Find("Traffic").GetComponentsInChildren<CarAI>().Length; }
             Assert.Equal(new[] { 1, 2, 2, 2 }, awake);
             Assert.False(Car("Car8").on);
+            Vector3 woke = Car("Car0").transform.position;
+            EngineLoop.Run(20, 0.05f);
+            Assert.True(Vector3.Distance(woke, Car("Car0").transform.position) > 3, "the woken car drives on");
         }
 
         [Fact]
