@@ -242,6 +242,7 @@ namespace UnityEngine
         {
             List<Collider> all = All();
             List<bool> body = all.ConvertAll(HasBody);
+            List<Rigidbody> attached = all.ConvertAll(c => c.GetComponentInParent<Rigidbody>());
             List<Vector3> min = all.ConvertAll(c => c.Min), max = all.ConvertAll(c => c.Max);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
@@ -249,6 +250,7 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !(body[i] || body[j])) continue;
+                    if (attached[i] != null && attached[i] == attached[j]) continue; // colliders of one rigidbody
                     if (min[i].x > max[j].x || max[i].x < min[j].x || min[i].z > max[j].z || max[i].z < min[j].z) continue;
                     if (min[i].y > max[j].y || max[i].y < min[j].y || !a.Overlaps(b)) continue;
                     now.Add((a, b));

@@ -113,6 +113,21 @@ namespace Game.Tests
         public void CopCarsChaseAndExplodeWhenTheyHitOrAreThrown()
         {
             Level1Unhurt();
+            Player.position = new Vector3(7, 0, 6);      // beside the parked police car: grabbed, then thrown
+            CopCarAi thrown = Play.Find<CopCarAi>("World/CopCarHolder/CopCar(Clone)");
+            Cops.copsCar.Add(thrown.gameObject);
+            EngineLoop.Step();
+            Play.Tap("Grab");
+            EngineLoop.Run(50);
+            Play.Tap("Attack");
+            for (int f = 0; f < 100 && thrown.onFire; f++) EngineLoop.Step();
+            Assert.False(thrown.onFire);                 // it bursts on the first thing it meets, out of the player's reach
+            Assert.True(Vector3.Distance(thrown.transform.position, Player.position) > 8, "burst at " + thrown.transform.position);
+            EngineLoop.Run(200);
+            Assert.False(thrown.gameObject.activeSelf);
+            Assert.DoesNotContain(thrown.gameObject, Cops.copsCar);
+            Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+
             Cops.aggroLvl = Cops.forStars.y;
             RunWatchingSpawns(12);
             CopCarAi car = Cops.copsCar[0].GetComponent<CopCarAi>();
@@ -122,15 +137,6 @@ namespace Game.Tests
             float before = Vector3.Distance(car.transform.position, Player.position);
             EngineLoop.Run(30);
             Assert.True(Vector3.Distance(car.transform.position, Player.position) < before || !car.isOn);
-
-            CopCarAi other = Object.Instantiate(Cops.prefabs[1], Player.position + Vector3.forward * 20, Quaternion.identity).GetComponent<CopCarAi>();
-            Cops.copsCar.Add(other.gameObject);
-            EngineLoop.Step();
-            other.Kinuli();                              // thrown: bursts on the first thing it meets
-            EngineLoop.Run(200);
-            Assert.False(other.gameObject.activeSelf);
-            Assert.DoesNotContain(other.gameObject, Cops.copsCar);
-            Assert.NotNull(GameObject.Find("Explosion(Clone)"));
             Assert.Empty(EngineLoop.Errors);
         }
 
