@@ -40,6 +40,7 @@ public class AddScores : MonoBehaviour, IInterractible
             }
             if (regenerate)
                 Invoke("Regenerate", 240);
+            if (OnDeath != null) OnDeath(this);
         }
     }
 

@@ -98,6 +98,8 @@ public class CopCarAi : MonoBehaviour
 
     public void Eats()
     {
+        if (id == 1) CopController.Instance.copsCar.Remove(gameObject);
+        if (id == 3) CopController.Instance.militaryCar.Remove(gameObject);
         CubeManager.Instance.CreateCubeInom(transform, 1, 2, 2, Vector3.zero);
         gameObject.SetActive(false);
         isOn = true;

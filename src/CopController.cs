@@ -235,6 +235,14 @@ public class CopController : MonoBehaviour
 
         obj.transform.position = pos;
         obj.transform.SetParent(gameObject.transform);
+        if (id == 1 || id == 3)
+        {
+            // A car sits under a holder of its own: grabbing and eating move the car's parent.
+            Transform holder = new GameObject(obj.name + "Holder").transform;
+            holder.position = pos;
+            holder.SetParent(gameObject.transform);
+            obj.transform.SetParent(holder);
+        }
         obj.SetActive(true);
 
         switch (id)

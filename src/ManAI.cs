@@ -298,6 +298,7 @@ public class ManAI : MonoBehaviour
             {
                 if (healthCurrent <= 0)
                 {
+                    onFire = false;
                     MainConroller.Instance.taskController.IncrementItem(itemType);
                     MainConroller.Instance.taskController.IncrementItem(ItemType.Man);
                     Instantiate(explosionPrefab, transform.position, transform.rotation);
@@ -307,6 +308,7 @@ public class ManAI : MonoBehaviour
                     return;
                 }
                 onFire = false;
+                gameObject.tag = "Bot";
                 gameObject.GetComponent<Rigidbody>().isKinematic = true;
                 isOn = true;
                 agent.enabled = true;

@@ -80,6 +80,18 @@ namespace Game.Tests
             Assert.Equal(new[] { 10f }, Gaps("CopCar"));
             Assert.Empty(Cops.military);
 
+            // Both cars out: one eaten leaves its list, so another can come; the other units stay put.
+            CopCarAi car = Cops.copsCar[0].GetComponent<CopCarAi>();
+            car.isOn = false;                            // stopped, so the player stands beside it unhurt
+            Player.position = car.transform.position + Vector3.back * 3.5f;
+            EngineLoop.Step();
+            var others = Lists.SelectMany(l => l).Where(u => u != car.gameObject).ToDictionary(u => u, u => u.transform.position);
+            Play.Tap("Eat");
+            Assert.All(others, u => Assert.True(Vector3.Distance(u.Key.transform.position, u.Value) < 1, u.Key.name + " moved"));
+            EngineLoop.Run(40);
+            Assert.False(car.gameObject.activeSelf);
+            Assert.DoesNotContain(car.gameObject, Cops.copsCar);
+
             Cops.aggroLvl = Cops.forStars.z;           // 3 stars: the army on foot too, every 7 s
             RunWatchingSpawns(8);
             Assert.Equal(3, Stars);
@@ -211,6 +223,7 @@ namespace Game.Tests
             dog.Shvashen(); dog.Kinuli();               // grabbed, then thrown
             man.Shvashen(); man.Kinuli();
             man.healthCurrent = -5;
+            man.transform.position = GameObject.Find("World/CopCarHolder").transform.position;  // lands on body and bumper at once
             EngineLoop.Step();
             EngineLoop.Step();
             Assert.True(man == null, "the bot with no health is still there");
@@ -218,6 +231,12 @@ namespace Game.Tests
             Assert.Equal(men + 1, MainConroller.Instance.taskController.CurrentMan);
             Assert.False(dog.onFire);
             Assert.True(dog.isOn && dog.gameObject.activeSelf);
+
+            Player.position = dog.transform.position + Vector3.back * 2;   // the one that lived can be hit again
+            Player.rotation = Quaternion.identity;
+            EngineLoop.Step();
+            Play.Tap("Attack");
+            Assert.True(dog.healthCurrent < dog.health, "the landed bot was not hit");
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -234,6 +253,11 @@ namespace Game.Tests
             Assert.Equal(10, near.Count);
             Assert.All(near, p => Assert.InRange(Vector3.Distance(p.transform.position, Player.position), 20f, 50.01f));
             Assert.All(near, p => Assert.Equal(0f, p.transform.position.y, 3));
+            foreach (GameObject p in near.Take(3)) { Player.position = p.transform.position; EngineLoop.Step(); }
+            Assert.Equal(7, ActivePickups().Count);
+            Player.position = new Vector3(-500, 0, -500);
+            EngineLoop.Run(30 * 50);
+            Assert.Equal(10, ActivePickups().Count);            // the taken ones left their slots
 
             Player.position = new Vector3(500, 0, 500);
             EngineLoop.Run(12 * 50);
