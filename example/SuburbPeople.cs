@@ -29,7 +29,7 @@ namespace Example
             Vector3[] points = { new Vector3(-30, 0, -15), new Vector3(-10, 0, -15), new Vector3(-10, 0, -30), new Vector3(-30, 0, -30) };
             foreach (Vector3 p in points) Obj("Point", path, p);
             Transform people = Add<Optimiser>(Obj("People", world), o => o.player = player).transform;
-            foreach (var (name, at, type) in new[] { ("Woman", points[0], ItemType.Woman), ("Old", points[2], ItemType.Old) })
+            foreach (var (name, at, type) in new[] { ("Woman", points[0], ItemType.Woman), ("Old", points[2], ItemType.Old), ("Clown", points[1], ItemType.Cloun) })
             {
                 GameObject man = Walker(name, people, at, "Men");
                 Add<ItemInfo>(man, i => { i.scores = 7; i.itemType = type; i.soundOnHit = "hit"; });
@@ -41,11 +41,11 @@ namespace Example
                 });
             }
 
-            // A stroller walks its three points forward, then back.
+            // A stroller walks its three points forward, then back; tagged "Men", the bazooka's blast pushes it.
             Transform stroll = Obj("StrollPath", world).transform;
             foreach (Vector3 p in new[] { new Vector3(-15, 0, 0), new Vector3(-15, 0, 10), new Vector3(-25, 0, 10) }) Obj("Point", stroll, p);
             Transform strollers = Add<OptimizerSimple>(Obj("Strollers", world), o => o.player = player).transform;
-            Add<PeopleAISimple>(Walker("Stroller", strollers, new Vector3(-15, 0, 0), "Man"), a =>
+            Add<PeopleAISimple>(Walker("Stroller", strollers, new Vector3(-15, 0, 0), "Men"), a =>
             {
                 a.path = stroll; a.speed = 1.5f; a.smoothRot = 180; a.SoundOnHit = "hit"; a.soundOnHit2 = "hit";
             });

@@ -1,7 +1,7 @@
 // "suburbScene", jobs 8-10: the pickups, zones and attack targets around the player's start (the
 // origin, facing +z). Ahead: coin, mushroom, health, ammo. Left: a pedestrian, a bot, a building.
 // Right: a parked car, a cop car, a military car. Behind: the fuel automat, a bench, the quest box
-// and its zone. The bodies and moving cars are the traffic's (SuburbPeople.cs, SuburbTraffic.cs).
+// and its zone, and a row of street objects. The bodies and moving cars are the traffic's (SuburbPeople.cs, SuburbTraffic.cs).
 using UnityEngine;
 using UnityEngine.AI;
 using static Example.Kit;
@@ -36,6 +36,13 @@ namespace Example
             Prop("QuestBox", world, new Vector3(5, 0, -6), 5, ItemType.Box);
             Box(Add<CheckQuestItem>(Obj("QuestZone", world, new Vector3(5, 0, -12), null, IgnoreRaycast), q => q.tagName = "IsDynamic").gameObject,
                 new Vector3(4, 3, 4), true);
+
+            // Behind the start, a row of the street objects the street-object missions count (two fences):
+            // pushed and scored once, back in place when the player is far, as the bin is.
+            ItemType[] street = { ItemType.Fence, ItemType.Bin, ItemType.Svetofor, ItemType.Lamp, ItemType.Zontik,
+                ItemType.Hezlong, ItemType.Nadgrob, ItemType.Hudrant, ItemType.Klumba, ItemType.Fence };
+            for (int i = 0; i < street.Length; i++)
+                Add<ItemRegeneration>(Prop("Street" + i, world, new Vector3(0, 0, -16 - 3 * i), 5, street[i]), r => r.regenerateIfPlayerFarThen = 50);
 
             // The pedestrian walks a short path; Optimiser runs it (UpdateC) and puts it to sleep when far.
             GameObject people = Obj("Bystanders", world);
@@ -100,11 +107,12 @@ namespace Example
         }
 
         /// <summary>A prop the player pushes and scores (tag IsDynamic, no Rigidbody until the first push).</summary>
-        static void Prop(string name, Transform world, Vector3 at, int score, ItemType type)
+        static GameObject Prop(string name, Transform world, Vector3 at, int score, ItemType type)
         {
             GameObject go = Obj(name, world, at, "IsDynamic");
             Box(go, Vector3.one, true).center = new Vector3(0, 0.5f, 0);
             Add<ItemInfo>(go, i => { i.scores = score; i.itemType = type; });
+            return go;
         }
 
         /// <summary>A waypoint with its own list of next nodes.</summary>

@@ -1,5 +1,5 @@
 // Issue 10 in "suburbScene": a one-way road loop of waypoints with a traffic light and cars, two
-// scripted path cars, a breakable building and a movable bin.
+// scripted path cars, a row of breakable houses and a movable bin.
 using System;
 using UnityEngine;
 using static Example.Kit;
@@ -37,13 +37,17 @@ namespace Example
             GameObject[] driver1 = PathCar("1point", world, new Vector3(-75, 0.5f, -20), 30, 40);
             Add<CarDriver1>(driver1[0], d => { d.car1 = driver1[0]; d.car2 = driver1[1]; d.speedMove = 0.2f; d.speedRotation = 0.1f; });
 
-            // A house that breaks into a 2x2x2 grid of debris cubes, and a bin the player can push.
-            GameObject house = Obj("House", world, new Vector3(25, 0, -20), "Destroyable");
-            Box(house, new Vector3(6, 6, 6)).center = new Vector3(0, 3, 0);
-            Add<MeshRenderer>(house);
-            Add<ItemInfo>(house, i => { i.scores = 30; i.itemType = ItemType.Building; i.soundOnHit = "hit"; });
-            Add<DestroyableBuild>(house, d => d.buildXYZ = Grid(2, 2, 2, new Vector3(-3, 0, -3)));
-            Add<ItemRegeneration>(house, r => r.regenerateIfPlayerFarThen = 50);
+            // Nine houses in a row to the south (ten buildings with the shop) that break into a 2x2x2 grid
+            // of debris cubes and come back, and a bin the player can push.
+            for (int n = 0; n < 9; n++)
+            {
+                GameObject house = Obj(n == 0 ? "House" : "House" + n, world, new Vector3(25, 0, -20 - 10 * n), "Destroyable");
+                Box(house, new Vector3(6, 6, 6)).center = new Vector3(0, 3, 0);
+                Add<MeshRenderer>(house);
+                Add<ItemInfo>(house, i => { i.scores = 30; i.itemType = ItemType.Building; i.soundOnHit = "hit"; });
+                Add<DestroyableBuild>(house, d => d.buildXYZ = Grid(2, 2, 2, new Vector3(-3, 0, -3)));
+                Add<ItemRegeneration>(house, r => r.regenerateIfPlayerFarThen = 50);
+            }
             GameObject bin = Obj("Bin", world, new Vector3(-12, 0, -8), "IsDynamic");
             Box(bin, Vector3.one).center = new Vector3(0, 0.5f, 0);
             Add<ItemInfo>(bin, i => { i.scores = 5; i.itemType = ItemType.Bin; });

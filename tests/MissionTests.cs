@@ -61,6 +61,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LevelOneIsWonByWalkingAlongTheRowOfStreetObjects()
+        {
+            Play.Level(1);
+            Input.SetKey(KeyCode.S, true);                 // backwards from the start, along the row behind it
+            for (int f = 0; f < 300 && !Won; f++) EngineLoop.Step();
+            Input.SetKey(KeyCode.S, false);
+            Assert.True(Won, "street objects: " + Task.progressText.text);
+            Assert.Equal("10", Task.progressText.text);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void WinningUnlocksTheNextLevelAndTheWinScreenLeadsOn()
         {
             Play.Level(3);

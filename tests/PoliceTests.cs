@@ -82,8 +82,10 @@ namespace Game.Tests
 
             // Both cars out: one eaten leaves its list, so another can come; the other units stay put.
             CopCarAi car = Cops.copsCar[0].GetComponent<CopCarAi>();
-            car.isOn = false;                            // stopped, so the player stands beside it unhurt
+            car.isOn = false;                            // stopped on open ground, so the player stands beside it unhurt
+            car.transform.position = new Vector3(-500, 0, -500);
             Player.position = car.transform.position + Vector3.back * 3.5f;
+            MainConroller.Instance.player.GetComponent<ObjectPhysics>().carCollderList.Clear();  // a wreck sends no trigger exit
             EngineLoop.Step();
             var others = Lists.SelectMany(l => l).Where(u => u != car.gameObject).ToDictionary(u => u, u => u.transform.position);
             Play.Tap("Eat");
