@@ -33,8 +33,9 @@ namespace Example
             switch (w[0])
             {
                 case "tap":
-                    Button tapped = w.Length < 2 ? null : Kit.FindButton(w[1]);
-                    if (w.Length < 2 || !Kit.Tap(w[1])) return false;
+                    if (w.Length < 2) return false;
+                    Button tapped = Kit.FindButton(w[1]);
+                    if (!Kit.Tap(w[1])) return false;
                     EngineLoop.Step();
                     if (tapped == null) EngineLoop.Step(); // a scene was loaded: its scripts start before the next command
                     return true;

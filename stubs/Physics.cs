@@ -233,16 +233,17 @@ namespace UnityEngine
             }
         }
 
-        static bool HasBody(Collider c)
+        static bool HasBody(Collider c, Rigidbody attached)
         {
-            return c.GetComponentInParent<Rigidbody>() != null || c.GetComponentInParent<CharacterController>() != null;
+            return attached != null || c.GetComponentInParent<CharacterController>() != null;
         }
 
         internal static void SendTriggers()
         {
             List<Collider> all = All();
-            List<bool> body = all.ConvertAll(HasBody);
             List<Rigidbody> attached = all.ConvertAll(c => c.GetComponentInParent<Rigidbody>());
+            var body = new List<bool>(all.Count);
+            for (int i = 0; i < all.Count; i++) body.Add(HasBody(all[i], attached[i]));
             List<Vector3> min = all.ConvertAll(c => c.Min), max = all.ConvertAll(c => c.Max);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
