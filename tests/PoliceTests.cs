@@ -85,7 +85,7 @@ namespace Game.Tests
             car.isOn = false;                            // stopped on open ground, so the player stands beside it unhurt
             car.transform.position = new Vector3(-500, 0, -500);
             Player.position = car.transform.position + Vector3.back * 3.5f;
-            MainConroller.Instance.player.GetComponent<ObjectPhysics>().carCollderList.Clear();  // a wreck sends no trigger exit
+            Player.GetComponent<ObjectPhysics>().carCollderList.Clear();  // a wreck sends no trigger exit
             EngineLoop.Step();
             var others = Lists.SelectMany(l => l).Where(u => u != car.gameObject).ToDictionary(u => u, u => u.transform.position);
             Play.Tap("Eat");
