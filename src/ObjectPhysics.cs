@@ -215,7 +215,7 @@ public class ObjectPhysics : MonoBehaviour
                             if (PlayerData.attak1lvl > 10)
                             {
                                 SetGoatRagdoll(true);
-                                GetComponent<Rigidbody>().AddForce(((transform.position + npcGO.transform.position).normalized + Vector3.down/4) * 400);
+                                GetComponent<Rigidbody>().AddForce(((transform.position - npcGO.transform.position).normalized + Vector3.down/4) * 400);
                                 StartCoroutine(ReturnControl());
 
                             }
@@ -235,7 +235,7 @@ public class ObjectPhysics : MonoBehaviour
                             if (PlayerData.attak1lvl > 10)
                             {
                                 SetGoatRagdoll(true);
-                                GetComponent<Rigidbody>().AddForce(((transform.position + npcGO.transform.position).normalized + Vector3.down / 4) * 400);
+                                GetComponent<Rigidbody>().AddForce(((transform.position - npcGO.transform.position).normalized + Vector3.down / 4) * 400);
                                 StartCoroutine(ReturnControl());
 
                             }
@@ -253,7 +253,7 @@ public class ObjectPhysics : MonoBehaviour
                             if (PlayerData.attak1lvl > 10)
                             {
                                 SetGoatRagdoll(true);
-                                GetComponent<Rigidbody>().AddForce(((transform.position + dest.transform.position).normalized + Vector3.down / 4) * 400);
+                                GetComponent<Rigidbody>().AddForce(((transform.position - dest.transform.position).normalized + Vector3.down / 4) * 400);
                                 StartCoroutine(ReturnControl());
 
                             }
@@ -331,7 +331,7 @@ public class ObjectPhysics : MonoBehaviour
                         if (PlayerData.attak1lvl > 10)
                         {
                             SetGoatRagdoll(true);
-                            npcGO.GetComponent<Rigidbody>().AddForce((transform.position + Vector3.up / 4) * 10 * PlayerData.attak1lvl);
+                            npcGO.GetComponent<Rigidbody>().AddForce(((npcGO.transform.position - transform.position).normalized + Vector3.up / 4) * 10 * PlayerData.attak1lvl);
                             StartCoroutine(ReturnControl());
 
                             GameObject expGO = Instantiate(explosionPrefab, transform.position+Vector3.down*2, transform.rotation) as GameObject;
@@ -355,7 +355,7 @@ public class ObjectPhysics : MonoBehaviour
                         if (PlayerData.attak1lvl > 10)
                         {
                             SetGoatRagdoll(true);
-                            npcGO.GetComponent<Rigidbody>().AddForce((transform.position + Vector3.up / 4) * 10 * PlayerData.attak2lvl);
+                            npcGO.GetComponent<Rigidbody>().AddForce(((npcGO.transform.position - transform.position).normalized + Vector3.up / 4) * 10 * PlayerData.attak2lvl);
                             StartCoroutine(ReturnControl());
                             GameObject expGO = Instantiate(explosionPrefab, transform.position + Vector3.down * 2, transform.rotation) as GameObject;
                         }
@@ -828,7 +828,7 @@ public class ObjectPhysics : MonoBehaviour
 
     void SetGoatRagdoll(bool setRagdoll)
     {
-        GetComponent<Rigidbody>().useGravity = !setRagdoll;
+        GetComponent<Rigidbody>().useGravity = setRagdoll;
         GetComponent<SphereCollider>().isTrigger = !setRagdoll;
         GetComponent<Rigidbody>().isKinematic = !setRagdoll;
         GetComponent<AudioSource>().enabled = !setRagdoll;

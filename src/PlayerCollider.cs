@@ -126,7 +126,7 @@ public class PlayerCollider : MonoBehaviour
 	/// </summary>
 	private void SetGoatRagdoll(bool setRagdoll)
 	{
-		base.GetComponentInParent<Rigidbody>().useGravity = !setRagdoll;
+		base.GetComponentInParent<Rigidbody>().useGravity = setRagdoll;
 		base.GetComponentInParent<SphereCollider>().isTrigger = !setRagdoll;
 		base.GetComponentInParent<Rigidbody>().isKinematic = !setRagdoll;
 		base.GetComponentInParent<AudioSource>().enabled = !setRagdoll;

@@ -87,7 +87,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHitBreaksTheBuildingAndAboveLevel10ThrowsThePlayerForHalfASecond()
+        public void AHitBreaksTheBuildingAndAboveLevel10ThrowsThePlayerBackForHalfASecondAndAStompThrowsThePedestrianAway()
         {
             GameObject player = At(-8, 11);
             PlayerData.attak1lvl = 11;
@@ -97,9 +97,18 @@ namespace Game.Tests
             Assert.Equal(25, Control.score);
             Assert.False(player.GetComponent<Char_TP>().enabled);
             Assert.False(player.GetComponent<Rigidbody>().isKinematic);
+            Assert.True(player.GetComponent<Rigidbody>().useGravity);
+            Assert.Equal(new Vector3(0, -2, -8), player.GetComponent<Rigidbody>().velocity); // away from the shop, at (-8, 16)
             EngineLoop.Run(30);
             Assert.True(player.GetComponent<Char_TP>().enabled);
             Assert.True(player.GetComponent<Rigidbody>().isKinematic);
+
+            At(-8, -3);
+            PlayerData.attak1lvl = 11;
+            Play.Tap("Stomp");
+            Vector3 pushed = Find<Rigidbody>("Man").velocity; // the man stands at (-8, 0)
+            Assert.Equal(0f, pushed.x, 3);
+            Assert.True(pushed.z > 2);
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -107,7 +116,10 @@ namespace Game.Tests
         public void AMovingCarKnocksThePlayerDownHurtsAndStops()
         {
             GameObject player = At(-8, 25);
-            EngineLoop.Run(60);
+            int f = 0;
+            for (; f < 60 && player.GetComponent<Char_TP>().enabled; f++) EngineLoop.Step();
+            Assert.True(player.GetComponent<Rigidbody>().useGravity); // knocked down, the body falls
+            EngineLoop.Run(60 - f);
             Assert.Equal(80, Control.Health);
             Assert.NotNull(GameObject.Find("Explosion(Clone)"));
             Assert.Equal(0f, Find<CarAI>("Car0").speed);
