@@ -92,6 +92,7 @@ public class AI : MonoBehaviour
 		}
 		tempPos = base.transform.position;
 		myTr = base.transform;
+		trTrain4 = exitObj != null ? exitObj.transform : null;
 		exit = false;
 		if (tempNode == null)
 		{

@@ -34,6 +34,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWalkerWhoseNodeIsTheExitRunsToItWhenNear()
+        {
+            Play.Level(1);
+            GameObject exit = GameObject.Find("Walk1"), go = new GameObject("Leaver");
+            go.transform.position = exit.transform.position + Vector3.left * 3;
+            go.AddComponent<Animator>();
+            AI leaver = go.AddComponent<AI>();
+            leaver.exitObj = exit;
+            EngineLoop.Run(10);
+            Assert.Same(exit, leaver.curNode);
+            Assert.Equal(1, leaver.stateAnim);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void APushedWalkerFleesOrFallsAndComesBackOnlyWhenThePlayerIsFar()
         {
             Play.Level(1);
