@@ -220,15 +220,15 @@ public class AI : MonoBehaviour
 		return newNode;
 	}
 	/// <summary>
-	/// Returns the nearest node lying within 5 units, as the limit is lowered to each node found;
-	/// with no such node it returns this pedestrian's own object.
+	/// Returns the nearest node, as the limit is lowered to each node found; with no node at all it
+	/// returns this pedestrian's own object.
 	/// </summary>
 	public GameObject FindStartNode()
 	{
 		GameObject result = base.gameObject;
 		GameObject[] array = GameObject.FindGameObjectsWithTag("Node");
 		GameObject[] array2 = array;
-		float num = 5f;
+		float num = Mathf.Infinity;
 		Vector3 position = base.transform.position;
 		for (int i = 0; i < array2.Length; i++)
 		{

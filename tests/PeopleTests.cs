@@ -23,14 +23,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FindStartNodeTakesTheNearestNodeWithinFiveOrItself()
+        public void FindStartNodeTakesTheNearestNode()
         {
             Play.Level(1);
             AI walker = Find<AI>("Walker");
             walker.transform.position = new Vector3(-4, 0.8f, 22);
             Assert.Equal("Node1", walker.FindStartNode().name);
-            walker.transform.position = new Vector3(-40, 0, 0);
-            Assert.Same(walker.gameObject, walker.FindStartNode());
+            walker.transform.position = new Vector3(-21, 0.3f, 45);
+            Assert.Equal("Node10", walker.FindStartNode().name);
         }
 
         [Fact]
