@@ -215,6 +215,7 @@ public class PeopleAI : MonoBehaviour
             }
             else
             {
+                push = false;
                 stateAI = StateAI.Forw;
                 animator.SetInteger("switch", 2);
 

@@ -53,9 +53,12 @@ namespace Game.Tests
         {
             Play.Level(1);
             PeopleAI woman = Find<PeopleAI>("Woman"), old = Find<PeopleAI>("Old");
+            items = new System.Collections.Generic.List<ItemType>();
+            MainConroller.Instance.taskController.ItemIncremented += items.Add;
             woman.Push(1);
             old.Push(5);
             EngineLoop.Run(110);
+            Assert.Single(items, i => i == ItemType.Mankik);
             Assert.True(woman.gameObject.activeSelf);
             Assert.Equal(3.3f, woman.agent.speed);
             Assert.Equal(2, woman.GetComponent<Animator>().GetInteger("switch"));
