@@ -254,6 +254,7 @@ public class PeopleAI : MonoBehaviour
             push = false;
             animator.enabled = true;
             animator.SetInteger("switch", 1);
+            agent.enabled = true;
             agent.SetDestination(points[indexStart]);
             agent.Resume();
             animator.speed = 0.7f;

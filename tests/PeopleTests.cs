@@ -74,6 +74,9 @@ namespace Game.Tests
             Player(Vector3.zero);
             EngineLoop.Run(35);
             Assert.True(old.on);
+            Vector3 back = old.transform.position;
+            EngineLoop.Run(50);
+            Assert.True(Vector3.Distance(back, old.transform.position) > 1, "the regenerated walker walks");
         }
 
         [Fact]
