@@ -79,7 +79,7 @@ public class PeopleAI : MonoBehaviour
         {
             animator = GetComponent<Animator>();
         }
-        if (stateAI == StateAI.Forw || stateAI == StateAI.Back)
+        if (myTransform != null && (stateAI == StateAI.Forw || stateAI == StateAI.Back))
         {
             animator.SetInteger("switch", 1);
             agent.SetDestination(points[indexStart]);
