@@ -215,7 +215,7 @@ public class CarAI : MonoBehaviour
         int maxTry = 10;
         possibleNodes = curNode.GetComponent<Waypoint>().possibleNodes;
 
-        if (dontBackTrack && possibleNodes.Length == 0)
+        if (possibleNodes.Length == 0)
         {
             gameObject.SetActive(false);
             return preNode;

@@ -38,6 +38,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACarAtADeadEndLeavesTheRoad()
+        {
+            Play.Level(1);
+            CarAI car = Car("Car0");
+            GameObject.Find("Node1").GetComponent<Waypoint>().possibleNodes = new GameObject[0];
+            EngineLoop.Run(40, 0.05f);
+            Assert.False(car.gameObject.activeSelf);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void ACarBrakesBehindACarAndForAPedestrianThenGoesOn()
         {
             Play.Level(1);
