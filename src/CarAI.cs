@@ -253,9 +253,9 @@ public class CarAI : MonoBehaviour
 
     IEnumerator DoAction()
     {
-        speed = 0;
+        StopCar();
         yield return new WaitForSeconds(UnityEngine.Random.Range(3, 12));
-        speed = 2f;
+        StartCar();
     }
 
     public event Action<CarAI> OnDetached;

@@ -31,9 +31,10 @@ namespace Game.Tests
             Play.Level(1);
             if (!red) Find<TrafficLight>("TrafficLight").changeColour();
             CarAI car = Car("Car0");
-            float slowest = 6;
-            for (int i = 0; i < 200 && car.curNode.name != "Node5"; i++) { EngineLoop.Step(0.05f); if (car.curNode.name == "Node4") slowest = Mathf.Min(slowest, car.speed); }
+            float slowest = 6, stopped = 0;
+            for (int i = 0; i < 400 && car.curNode.name != "Node5"; i++) { EngineLoop.Step(0.05f); if (car.curNode.name == "Node4") { slowest = Mathf.Min(slowest, car.speed); stopped += car.speed == 0 ? 0.05f : 0; } }
             Assert.Equal(red ? 0f : 6f, slowest);
+            Assert.True(red ? stopped > 2.5f : stopped == 0, "stopped " + stopped + " s");
             Assert.Equal("Node5", car.curNode.name);
         }
 
