@@ -59,7 +59,7 @@ public class CarOptimizer : MonoBehaviour
     IEnumerator onCar(float t, int i)
     {
         yield return new WaitForSeconds(t);
-        goS[i].SetActive(true);
+        goS[i].SetActive(carAI[i].on);
         carAI[i].StartCar();
     }
 }
