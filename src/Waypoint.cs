@@ -113,8 +113,8 @@ public class Waypoint : MonoBehaviour
 				}
 			}
 		}
-		// A Rigidbody is only needed when noCollisions is cleared, since it is accessed only here.
-		if (!this.noCollisions)
+		// Only a node with a Rigidbody can have its collisions turned off; it is accessed only here.
+		if (this.noCollisions && base.GetComponent<Rigidbody>() != null)
 		{
 			base.GetComponent<Rigidbody>().detectCollisions = false;
 		}
