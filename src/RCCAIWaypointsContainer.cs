@@ -11,6 +11,8 @@ public class RCCAIWaypointsContainer : MonoBehaviour
 
         for (int i = 0; i < waypoints.Count; i++)
         {
+            if (!waypoints[i])
+                continue;
 
             Gizmos.color = new Color(0f, 1f, 1f, .3f);
             Gizmos.DrawSphere(waypoints[i].transform.position, 2f);
@@ -24,7 +26,7 @@ public class RCCAIWaypointsContainer : MonoBehaviour
                 if (i < waypoints.Count - 1)
                     Gizmos.DrawLine(waypoints[i].position, waypoints[i + 1].position);
 
-                if (i < waypoints.Count - 2)
+                if (i < waypoints.Count - 2 && waypoints[0] && waypoints[waypoints.Count - 1])
                     Gizmos.DrawLine(waypoints[waypoints.Count - 1].position, waypoints[0].position);
 
             }
