@@ -215,7 +215,7 @@ public class CarAI : MonoBehaviour
         int maxTry = 10;
         possibleNodes = curNode.GetComponent<Waypoint>().possibleNodes;
 
-        if (dontBackTrack && possibleNodes.Length == 0)
+        if (possibleNodes.Length == 0)
         {
             gameObject.SetActive(false);
             return preNode;
@@ -253,9 +253,9 @@ public class CarAI : MonoBehaviour
 
     IEnumerator DoAction()
     {
-        speed = 0;
+        StopCar();
         yield return new WaitForSeconds(UnityEngine.Random.Range(3, 12));
-        speed = 2f;
+        StartCar();
     }
 
     public event Action<CarAI> OnDetached;

@@ -79,7 +79,7 @@ public class PeopleAI : MonoBehaviour
         {
             animator = GetComponent<Animator>();
         }
-        if (stateAI == StateAI.Forw || stateAI == StateAI.Back)
+        if (myTransform != null && (stateAI == StateAI.Forw || stateAI == StateAI.Back))
         {
             animator.SetInteger("switch", 1);
             agent.SetDestination(points[indexStart]);
@@ -215,6 +215,7 @@ public class PeopleAI : MonoBehaviour
             }
             else
             {
+                push = false;
                 stateAI = StateAI.Forw;
                 animator.SetInteger("switch", 2);
 
@@ -253,6 +254,7 @@ public class PeopleAI : MonoBehaviour
             push = false;
             animator.enabled = true;
             animator.SetInteger("switch", 1);
+            agent.enabled = true;
             agent.SetDestination(points[indexStart]);
             agent.Resume();
             animator.speed = 0.7f;

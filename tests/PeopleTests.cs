@@ -23,14 +23,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FindStartNodeTakesTheNearestNodeWithinFiveOrItself()
+        public void FindStartNodeTakesTheNearestNode()
         {
             Play.Level(1);
             AI walker = Find<AI>("Walker");
             walker.transform.position = new Vector3(-4, 0.8f, 22);
             Assert.Equal("Node1", walker.FindStartNode().name);
-            walker.transform.position = new Vector3(-40, 0, 0);
-            Assert.Same(walker.gameObject, walker.FindStartNode());
+            walker.transform.position = new Vector3(-21, 0.3f, 45);
+            Assert.Equal("Node10", walker.FindStartNode().name);
+        }
+
+        [Fact]
+        public void AWalkerWhoseNodeIsTheExitRunsToItWhenNear()
+        {
+            Play.Level(1);
+            GameObject exit = GameObject.Find("Walk1"), go = new GameObject("Leaver");
+            go.transform.position = exit.transform.position + Vector3.left * 3;
+            go.AddComponent<Animator>();
+            AI leaver = go.AddComponent<AI>();
+            leaver.exitObj = exit;
+            EngineLoop.Run(10);
+            Assert.Same(exit, leaver.curNode);
+            Assert.Equal(1, leaver.stateAnim);
+            Assert.Empty(EngineLoop.Errors);
         }
 
         [Fact]
@@ -38,9 +53,12 @@ namespace Game.Tests
         {
             Play.Level(1);
             PeopleAI woman = Find<PeopleAI>("Woman"), old = Find<PeopleAI>("Old");
+            items = new System.Collections.Generic.List<ItemType>();
+            MainConroller.Instance.taskController.ItemIncremented += items.Add;
             woman.Push(1);
             old.Push(5);
             EngineLoop.Run(110);
+            Assert.Single(items, i => i == ItemType.Mankik);
             Assert.True(woman.gameObject.activeSelf);
             Assert.Equal(3.3f, woman.agent.speed);
             Assert.Equal(2, woman.GetComponent<Animator>().GetInteger("switch"));
@@ -56,6 +74,9 @@ namespace Game.Tests
             Player(Vector3.zero);
             EngineLoop.Run(35);
             Assert.True(old.on);
+            Vector3 back = old.transform.position;
+            EngineLoop.Run(50);
+            Assert.True(Vector3.Distance(back, old.transform.position) > 1, "the regenerated walker walks");
         }
 
         [Fact]
