@@ -150,7 +150,7 @@ public class GMHZ_Show : MonoBehaviour
     void OnEnable()
     {
         // check if banner need to be shown
-        if (show_on_first_run && !first_time_shown)
+        if (show_on_first_run && !first_time_shown && Instance == this)
         {
             first_time_shown = true;
             ShowNow();

@@ -123,6 +123,28 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("AdCanvas"));
         }
 
+        // The first-run ad shows once a run: not on a later enable, nor from the menu's copy when an earlier
+        // scene's manager (first-run showing off) lives on.
+        [Fact]
+        public void TheFirstRunAdShowsOnceAndALaterCopyOfTheManagerShowsNothing()
+        {
+            Play.Fresh();
+            Play.Tap("CloseButton");
+            GMHZ_Show.Instance.gameObject.SetActive(false);
+            GMHZ_Show.Instance.gameObject.SetActive(true);
+            Assert.Null(GameObject.Find("AdCanvas"));
+
+            Play.Fresh("oldTown");
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            GameObject ads = Example.Kit.Obj("Ads");
+            Transform canvas = Example.Kit.Ui("AdCanvas", ads.transform).transform;
+            Example.Kit.Label("FakeMessageText", canvas);
+            Example.Kit.Btn("CloseButton", canvas, null);
+            ads.AddComponent<GMHZ_Show>();
+            Play.Load("menu");
+            Assert.Empty(EngineLoop.Errors);
+        }
+
         [Fact]
         public void AnSdkInterstitialPausesAndThenRestoresTheEarlierPauseState()
         {
