@@ -67,10 +67,10 @@ namespace VALRABEX.Utilites
             url += "url=" + ANDROID_URL_CONSTANT_PART + bundle;
 
             if (!string.IsNullOrEmpty(title))
-                url += "&title=" + title;
+                url += "&title=" + System.Uri.EscapeDataString(title);
 
             if (!string.IsNullOrEmpty(description))
-                url += "&description=" + description;
+                url += "&description=" + System.Uri.EscapeDataString(description);
 
             return url;
 
