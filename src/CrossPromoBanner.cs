@@ -90,6 +90,8 @@ public class CrossPromoBanner : MonoBehaviour
         else
         {
             Init(wwwText.text);
+            if (tempBase.Count == 0)
+                yield break;
 
             int selectId = Random.Range(0, tempBase.Count);
             WWW www = new WWW(tempBase[selectId].img);

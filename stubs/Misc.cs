@@ -372,5 +372,6 @@ namespace UnityEngine
         public byte[] bytes { get { return task.IsCompleted && !task.IsFaulted ? task.Result : new byte[0]; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(bytes); }
+        public void Dispose() { } // nothing native is held here, so there is nothing to free
     }
 }
