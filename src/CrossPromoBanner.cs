@@ -100,7 +100,7 @@ public class CrossPromoBanner : MonoBehaviour
             Texture2D texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
             www.LoadImageIntoTexture(texture);
 
-            uiBannerImg.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2));
+            uiBannerImg.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
             CanvasBanner.enabled = true;
 
