@@ -85,11 +85,13 @@ public class CrossPromoBanner : MonoBehaviour
         
         WWW wwwText = new WWW(url);
         yield return wwwText;
-        if (wwwText.text == string.Empty)
+        string list = wwwText.text;
+        wwwText.Dispose();
+        if (list == string.Empty)
             yield break;
         else
         {
-            Init(wwwText.text);
+            Init(list);
             if (tempBase.Count == 0)
                 yield break;
 
@@ -99,6 +101,7 @@ public class CrossPromoBanner : MonoBehaviour
 
             Texture2D texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
             www.LoadImageIntoTexture(texture);
+            www.Dispose();
 
             uiBannerImg.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
