@@ -85,11 +85,15 @@ public class CrossPromoBanner : MonoBehaviour
         
         WWW wwwText = new WWW(url);
         yield return wwwText;
-        if (wwwText.text == string.Empty)
+        string list = wwwText.text;
+        wwwText.Dispose();
+        if (list == string.Empty)
             yield break;
         else
         {
-            Init(wwwText.text);
+            Init(list);
+            if (tempBase.Count == 0)
+                yield break;
 
             int selectId = Random.Range(0, tempBase.Count);
             WWW www = new WWW(tempBase[selectId].img);
@@ -97,8 +101,9 @@ public class CrossPromoBanner : MonoBehaviour
 
             Texture2D texture = new Texture2D(1, 1, TextureFormat.RGB24, false);
             www.LoadImageIntoTexture(texture);
+            www.Dispose();
 
-            uiBannerImg.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(texture.width / 2, texture.height / 2));
+            uiBannerImg.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
             CanvasBanner.enabled = true;
 
