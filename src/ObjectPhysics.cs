@@ -487,7 +487,7 @@ public class ObjectPhysics : MonoBehaviour
 
                     if (npcGO != null)
                     {
-                        if (npcGO.transform.tag == "Men")
+                        if (npcGO.transform.tag == "Men" && npcGO.GetComponent<PeopleAI>() != null)
                         {
                             if(DoesDistanceToPlayerMatch(4))
                             {
@@ -619,7 +619,7 @@ public class ObjectPhysics : MonoBehaviour
 
                     if (npcGO != null)
                     {
-                        if (npcGO.transform.tag == "Men")
+                        if (npcGO.transform.tag == "Men" && npcGO.GetComponent<PeopleAI>() != null)
                         {
                             parentGO = npcGO.transform.parent;
                             npcGO.transform.position = mouth.transform.position;

@@ -207,7 +207,7 @@ public class PeopleAI : MonoBehaviour
                 }
 
                 //ZGINAET
-                if (timerPush > 100)
+                if (timerPush > 100 && gameObject.activeSelf)
                 {
                     gameObject.SetActive(false);
                     Invoke("RegenerateChar", regenerationTime);

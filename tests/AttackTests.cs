@@ -68,6 +68,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GrabAndEatPassOverTheStroller()
+        {
+            At(-15, -3);
+            GameObject stroller = GameObject.Find("Stroller");
+            Play.Tap("Grab");
+            EngineLoop.Run(60);
+            Play.Tap("Eat");
+            Assert.Equal("Strollers", stroller.transform.parent.name);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void EatingSwallowsThePedestrianAndHeals()
         {
             At(-8, -3);

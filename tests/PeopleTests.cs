@@ -77,6 +77,19 @@ namespace Game.Tests
             Vector3 back = old.transform.position;
             EngineLoop.Run(50);
             Assert.True(Vector3.Distance(back, old.transform.position) > 1, "the regenerated walker walks");
+            old.Push(5);
+            EngineLoop.Run(110);
+            EngineLoop.Run(20, 1f); // lies dead beside the player
+            Player(new Vector3(0, 0, 200));
+            EngineLoop.Run(225, 1f);
+            Assert.True(old.gameObject.activeSelf);
+            Player(Vector3.zero);
+            EngineLoop.Run(35);
+            old.Push(5);
+            EngineLoop.Run(110);
+            Player(new Vector3(0, 0, 200));
+            EngineLoop.Run(5, 1f);
+            Assert.False(old.gameObject.activeSelf, "killed again, it waits its whole regeneration time");
         }
 
         [Fact]
