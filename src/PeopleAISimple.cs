@@ -156,7 +156,7 @@ public class PeopleAISimple : MonoBehaviour
                 }
 
                 //ZGINAET
-                if (timerPush > 100)
+                if (timerPush > 100 && gameObject.activeSelf)
                 {
                     gameObject.SetActive(false);
                     Invoke("RegenerateChar", regenerationTime);

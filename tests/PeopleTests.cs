@@ -77,19 +77,23 @@ namespace Game.Tests
             Vector3 back = old.transform.position;
             EngineLoop.Run(50);
             Assert.True(Vector3.Distance(back, old.transform.position) > 1, "the regenerated walker walks");
+            PeopleAISimple stroller = Find<PeopleAISimple>("Stroller");
             old.Push(5);
+            stroller.Push(3);
             EngineLoop.Run(110);
-            EngineLoop.Run(20, 1f); // lies dead beside the player
+            EngineLoop.Run(20, 1f); // they lie dead beside the player
             Player(new Vector3(0, 0, 200));
             EngineLoop.Run(225, 1f);
-            Assert.True(old.gameObject.activeSelf);
+            Assert.True(old.gameObject.activeSelf && stroller.gameObject.activeSelf);
             Player(Vector3.zero);
             EngineLoop.Run(35);
             old.Push(5);
+            stroller.Push(3);
             EngineLoop.Run(110);
             Player(new Vector3(0, 0, 200));
             EngineLoop.Run(5, 1f);
             Assert.False(old.gameObject.activeSelf, "killed again, it waits its whole regeneration time");
+            Assert.False(stroller.gameObject.activeSelf);
         }
 
         [Fact]
