@@ -101,10 +101,12 @@ public class CopController : MonoBehaviour
 
     void CreateCops()
     {
+        star1cop = star2copCar = star3militari = star4militariCar = star5godzila = 0;
         switch (stars)
         {
             case 0:
                 Debug.Log("lol bliat");
+                StartCoroutine(PulseStars(0));
                 break;
             case 1:
                 star1cop = 5;
@@ -182,9 +184,9 @@ public class CopController : MonoBehaviour
 
         }
 
-        for (int a = st - 1; a >= 0; a--)
+        for (int a = star.Length - 1; a >= 0; a--)
         {
-            star[a].SetActive(true);
+            star[a].SetActive(a < st);
         }
     }
 

@@ -104,6 +104,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FallingStarsTurnTheirIconsOffAndStopTheirForces()
+        {
+            Level1Unhurt();
+            Player.position = new Vector3(-500, 0, -500);
+            Cops.aggroLvl = Cops.forStars.z;           // 3 stars
+            RunWatchingSpawns(8);
+            float t = Time.time;
+            Cops.aggroLvl = Cops.forStars.x;           // down to 1: cops only
+            RunWatchingSpawns(14);
+            Assert.Equal(1, Stars);
+            Assert.All(spawned.Where(p => p.Value.time > t), p => Assert.Equal("Cop(Clone)", p.Key.name));
+            Cops.aggroLvl = 0;                         // down to none
+            RunWatchingSpawns(7);
+            Assert.Equal(0, Stars);
+            int n = spawned.Count;
+            RunWatchingSpawns(11);
+            Assert.Equal(n, spawned.Count);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void WithoutGroundUnderTheRaysOrAPrefabTheSpawnersSkipQuietly()
         {
             Level1Unhurt();
