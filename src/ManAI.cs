@@ -287,7 +287,6 @@ public class ManAI : MonoBehaviour
         }
         isOn = true;
         agent.enabled = true;
-        MainConroller.Instance.taskController.IncrementItem(ItemType.EatHumen);
     }
 
     private void OnTriggerEnter(Collider other)

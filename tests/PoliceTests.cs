@@ -263,6 +263,25 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
         }
 
+        [Fact]
+        public void AnEatenBotCountsOnceAsAnAnimalOrAHuman()
+        {
+            Level1Unhurt();
+            var items = new List<ItemType>();
+            MainConroller.Instance.taskController.ItemIncremented += items.Add;
+            foreach (ManAI bot in new[] { Bot("Dog"), Bot("Hooligan") })
+            {
+                Player.position = bot.transform.position + Vector3.back * 2;
+                Player.rotation = Quaternion.identity;
+                EngineLoop.Step();
+                Play.Tap("Eat");
+                EngineLoop.Run(60);                     // the next bite after a second
+                Assert.False(bot.gameObject.activeSelf && bot.healthCurrent > 0, bot.name + " was not eaten");
+            }
+            Assert.Equal(new[] { ItemType.EatAnimal, ItemType.EatHumen }, items.Where(i => i == ItemType.EatAnimal || i == ItemType.EatHumen));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
         static List<GameObject> ActivePickups() =>
             GameObject.Find("Pools").GetComponentsInChildren<AddScores>().Select(a => a.gameObject).ToList();
 
