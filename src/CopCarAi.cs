@@ -30,6 +30,7 @@ public class CopCarAi : MonoBehaviour
     {
         StartCoroutine(OffGO());
         agent.Stop();
+        isOn = false;
         Debug.Log("WTF");
     }
 
