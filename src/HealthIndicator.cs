@@ -45,11 +45,13 @@ public class HealthIndicator : MonoBehaviour
 
     public void Show()
     {
+        StopAllCoroutines();
         StartCoroutine("cr_Show");
     }
 
     public void Hide()
     {
+        StopAllCoroutines();
         StartCoroutine("cr_Hide");
     }
 
