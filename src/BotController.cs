@@ -34,8 +34,8 @@ public class BotController : MonoBehaviour
             yield return wfs;
             for (int i = 0; i < objects_spawned.Count; i++) {
                 if (objects_spawned[i].obj == null) {
-                    objects_spawned = new List<NPCNode>();
-                    break;
+                    objects_spawned.RemoveAt(i);
+                    continue;
                 }
                 if (Vector3.SqrMagnitude(objects_spawned[i].position - player.position) > destroy_radius_sqr) 
                     ReturnInPull(objects_spawned[i]);

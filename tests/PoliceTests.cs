@@ -308,6 +308,10 @@ namespace Game.Tests
             Assert.All(now, p => Assert.InRange(Vector3.Distance(p.transform.position, Player.position), 20f, 50.01f));
             int pooled = GameObject.Find("Pools").transform.Cast<Transform>().Where(t => t.name != "Popup").Sum(t => t.childCount - 1);
             Assert.InRange(pooled, 10, 15);                   // grown on empty pops, returned ones reused (16 pops)
+
+            GameObject.Destroy(now[0]);                       // one destroyed: the rest stay counted, up to the limit
+            EngineLoop.Run(25 * 50);
+            Assert.Equal(10, ActivePickups().Count);
             Assert.Empty(EngineLoop.Errors);
         }
 
