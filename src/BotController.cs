@@ -32,7 +32,7 @@ public class BotController : MonoBehaviour
         var wfs = new WaitForSeconds(respawn_cd);
         while (true) {
             yield return wfs;
-            for (int i = 0; i < objects_spawned.Count; i++) {
+            for (int i = objects_spawned.Count - 1; i >= 0; i--) {
                 if (objects_spawned[i].obj == null) {
                     objects_spawned.RemoveAt(i);
                     continue;
