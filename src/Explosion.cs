@@ -31,7 +31,8 @@ public class Explosion : MonoBehaviour
             if (!block)
             {
                 // Scans the whole pool and keeps the last particle system that is not playing, so
-                // if entries 0 and 2 are both idle, entry 2 is used.
+                // if entries 0 and 2 are both idle, entry 2 is used. With none idle, this contact is
+                // ignored: nothing is awarded and no busy system is taken.
                 for (int i = 0; i < explosions.Length; i++)
                 {
                     if (!explosions[i].isPlaying)
@@ -39,6 +40,7 @@ public class Explosion : MonoBehaviour
                         currentExplosion = explosions[i];
                     }
                 }
+                if (currentExplosion == null || currentExplosion.isPlaying) return;
 
                 Control.AddScore(score);
                 MainConroller.Instance.PopupMessage("+" + score.ToString(), gameObject.transform, Vector3.up, Color.yellow);
