@@ -12,7 +12,7 @@ public class AddScores : MonoBehaviour, IInterractible
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.transform.tag == "Player")
+        if (other.transform.tag == "Player" && !block)
         {
             if (score != 0)
             {
@@ -32,7 +32,7 @@ public class AddScores : MonoBehaviour, IInterractible
                 MainConroller.Instance.PopupMessage("Bazooka +" + ammo.ToString() + " shoots", gameObject.transform, Vector3.up * 4f, Color.blue);
                 MainConroller.Instance.taskController.IncrementItem(ItemType.Bazooka);
             }
-            block = true;
+            block = !setInactiveAfterUse;   // a hidden item is taken again once shown (regenerated or popped from its pool)
             AudioM.PlaySound(soundOnHit);
             if (setInactiveAfterUse)
             {
