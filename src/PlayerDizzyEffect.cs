@@ -19,6 +19,8 @@ public class PlayerDizzyEffect : MonoBehaviour
 
 	private RandomMovement randMovement;
 
+	private int timers;
+
 	private void Awake()
 	{
 		this.blur = mainCamera.GetComponent<MotionBlur>();
@@ -42,15 +44,18 @@ public class PlayerDizzyEffect : MonoBehaviour
 	}
 	public void TurnOnDizzyTimer(float seconds)
 	{
-		// Overlapping timers each switch the effect off at their own end, so an earlier timer ends
-		// it while a later one is still running.
+		// Overlapping timers keep the effect on until the last of them ends.
 		base.StartCoroutine(this.DizzyTimer(seconds));
 	}
 	private IEnumerator DizzyTimer(float seconds)
 	{
+		this.timers++;
 		this.TurnOnDizzy(true);
 		yield return new WaitForSeconds(seconds);
-		this.TurnOnDizzy(false);
+		if (--this.timers == 0)
+		{
+			this.TurnOnDizzy(false);
+		}
 		yield break;
 	}
 }
