@@ -104,6 +104,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FallingStarsTurnTheirIconsOffAndStopTheirForces()
+        {
+            Level1Unhurt();
+            Player.position = new Vector3(-500, 0, -500);
+            Cops.aggroLvl = Cops.forStars.z;           // 3 stars
+            RunWatchingSpawns(8);
+            float t = Time.time;
+            Cops.aggroLvl = Cops.forStars.x;           // down to 1: cops only
+            RunWatchingSpawns(14);
+            Assert.Equal(1, Stars);
+            Assert.All(spawned.Where(p => p.Value.time > t), p => Assert.Equal("Cop(Clone)", p.Key.name));
+            Cops.aggroLvl = 0;                         // down to none
+            RunWatchingSpawns(7);
+            Assert.Equal(0, Stars);
+            int n = spawned.Count;
+            RunWatchingSpawns(11);
+            Assert.Equal(n, spawned.Count);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
         public void WithoutGroundUnderTheRaysOrAPrefabTheSpawnersSkipQuietly()
         {
             Level1Unhurt();
@@ -242,6 +263,25 @@ namespace Game.Tests
             Assert.Empty(EngineLoop.Errors);
         }
 
+        [Fact]
+        public void AnEatenBotCountsOnceAsAnAnimalOrAHuman()
+        {
+            Level1Unhurt();
+            var items = new List<ItemType>();
+            MainConroller.Instance.taskController.ItemIncremented += items.Add;
+            foreach (ManAI bot in new[] { Bot("Dog"), Bot("Hooligan") })
+            {
+                Player.position = bot.transform.position + Vector3.back * 2;
+                Player.rotation = Quaternion.identity;
+                EngineLoop.Step();
+                Play.Tap("Eat");
+                EngineLoop.Run(60);                     // the next bite after a second
+                Assert.False(bot.gameObject.activeSelf && bot.healthCurrent > 0, bot.name + " was not eaten");
+            }
+            Assert.Equal(new[] { ItemType.EatAnimal, ItemType.EatHumen }, items.Where(i => i == ItemType.EatAnimal || i == ItemType.EatHumen));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
         static List<GameObject> ActivePickups() =>
             GameObject.Find("Pools").GetComponentsInChildren<AddScores>().Select(a => a.gameObject).ToList();
 
@@ -268,6 +308,10 @@ namespace Game.Tests
             Assert.All(now, p => Assert.InRange(Vector3.Distance(p.transform.position, Player.position), 20f, 50.01f));
             int pooled = GameObject.Find("Pools").transform.Cast<Transform>().Where(t => t.name != "Popup").Sum(t => t.childCount - 1);
             Assert.InRange(pooled, 10, 15);                   // grown on empty pops, returned ones reused (16 pops)
+
+            GameObject.Destroy(now[0]);                       // one destroyed: the rest stay counted, up to the limit
+            EngineLoop.Run(25 * 50);
+            Assert.Equal(10, ActivePickups().Count);
             Assert.Empty(EngineLoop.Errors);
         }
 
