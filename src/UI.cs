@@ -34,7 +34,17 @@ public class UI : MonoBehaviour
                         Ray ray = GUICam.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, -100));
                         Physics.Raycast(ray, out hit);
 
-                        if (hit.collider != null && Click == 0) Click = 1;
+                        if (hit.collider != null)
+                        {
+                            x = hit.point.x;
+                            y = hit.point.y;
+
+                            x1 = hit.collider.transform.position.x;
+                            y1 = hit.collider.transform.position.y;
+
+                            button = hit.collider.name;
+                            if (Click == 0) Click = 1;
+                        }
                     }
                     else
                     {
