@@ -51,7 +51,6 @@ public class ProjectileLogic : MonoBehaviour
 
                 hittedItem = other.gameObject.GetComponent<ItemInfo>();
                 AddScores(hittedItem);
-                MainConroller.Instance.taskController.IncrementItem(ItemType.BazookaKill);
             }
             else if (o_tag == "Bot")
             {
@@ -83,6 +82,7 @@ public class ProjectileLogic : MonoBehaviour
         if(charHealth <= 0)
         {
             MainConroller.Instance.PopupMessage("Human Killed", MainConroller.Instance.player.transform, Vector3.up * 2, Color.red);
+            MainConroller.Instance.taskController.IncrementItem(ItemType.BazookaKill);
         }
     }
 
