@@ -69,6 +69,12 @@ public class TutorialController : MonoBehaviour {
     Transform previous_parent;
     int previous_sibling_index;
 
+    /// <summary>
+    /// Whether the current mouse press began while clicker was enabled; the release of a press on a
+    /// borrowed element's button advances only through that button.
+    /// </summary>
+    bool press_on_clicker;
+
     void InitSteps()
     {
         steps = new List<TutorialStep>();
@@ -138,10 +144,15 @@ public class TutorialController : MonoBehaviour {
 
     void Update()
     {
-        // Any mouse-button release advances the tutorial while clicker is enabled. ShowStep
-        // disables clicker for steps with a referenced object, so only that object's button
-        // advances those steps.
-        if (Input.GetMouseButtonUp(0) && clicker.enabled)
+        // A mouse-button release advances the tutorial while clicker is enabled, if its press began
+        // while clicker was enabled. ShowStep disables clicker for steps with a referenced object,
+        // so only that object's button advances those steps, and the release that pressed it
+        // (clicker enabled again by ClosePreviousStep) does not advance a second time.
+        if (Input.GetMouseButtonDown(0))
+        {
+            press_on_clicker = clicker.enabled;
+        }
+        if (Input.GetMouseButtonUp(0) && clicker.enabled && press_on_clicker)
         {
             OnClick();
         }
