@@ -46,6 +46,7 @@ namespace Game.Tests
             Assert.Equal(Control.score + "", Find<Text>("Coins").text);
             Assert.NotNull(GameObject.Find("Explosion(Clone)"));
             Assert.Equal(2, Find<Rigidbody>("Crate").velocity.magnitude, 2);
+            Assert.Equal(1, MainConroller.Instance.taskController.CurrentBazookaKill);   // the one person in the blast, once
             Assert.Empty(EngineLoop.Errors);
         }
 
@@ -140,7 +141,11 @@ namespace Game.Tests
             Assert.False(tutorial.clicker.enabled);
             Click();
             Assert.StartsWith("Hit the zebra icon", tutorial.message.text);
-            Play.Tap("WhaleMenu");
+            Input.SetMouseButton(0, true);
+            EngineLoop.Step();
+            Input.SetMouseButton(0, false);
+            Play.Tap("WhaleMenu");                        // pressed with the mouse: its release advances no further
+            Assert.StartsWith("Here you can check", tutorial.message.text);
             Assert.Equal(hud, whale.parent);
             Assert.Equal(index, whale.GetSiblingIndex());
             for (int i = 0; i < 4; i++) Click();
@@ -183,6 +188,12 @@ namespace Game.Tests
             Input.SetMouseButton(0, false);
             UI.ButtonPick(Find<Camera>("GUICamera"), 0);
             Assert.Equal(1, UI.butt);
+            UI.TouchPad = true;
+            UI.button = null;
+            Input.touches = new[] { new Touch { position = new Vector2(640, 360), phase = TouchPhase.Began } };
+            UI.ButtonPick(Find<Camera>("GUICamera"), 0);
+            UI.TouchPad = false;
+            Assert.Equal("GuiPause", UI.button);
             Assert.Empty(EngineLoop.Errors);
         }
 
