@@ -1,7 +1,7 @@
 /*
- * Trigger zone that shows a button while the object named "PLAYER" is inside it. PlayerPee plays a
- * sound, shows particles and counts a Peeing item. After 2.48 seconds StopPeeing hides the
- * particles and completes the mission.
+ * Trigger zone that shows a button while the object named "PLAYER" is inside it. PlayerPee hides
+ * the button, plays a sound, shows particles and counts a Peeing item. After 2.48 seconds
+ * StopPeeing hides the particles and completes the mission.
  */
 using System.Collections;
 using UnityEngine;
@@ -28,6 +28,7 @@ public class Pee : MonoBehaviour
 	}
 	public void PlayerPee()
 	{
+		this.peeButton.SetActive(false);
 		AudioM.PlaySound("pee");
 		this.peeParticles.SetActive(true);
 		MainConroller.Instance.taskController.IncrementItem(ItemType.Peeing);
