@@ -10,13 +10,13 @@ public class RotateCoin : MonoBehaviour
         AroundZ
 
     }
-    public whichWayToRotate way;
+    public whichWayToRotate way = whichWayToRotate.AroundY;
 
     private bool visible;
     
     private void Update()
     {        
-        transform.Rotate(Vector3.up * Time.deltaTime * speed);
+        transform.Rotate((way == whichWayToRotate.AroundX ? Vector3.right : way == whichWayToRotate.AroundZ ? Vector3.forward : Vector3.up) * Time.deltaTime * speed);
     }
 
     private void OnBecomeVisible()
