@@ -17,7 +17,7 @@ public class RotateGroup : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.5f);
-            currentVector = Vector3.up * Time.deltaTime * speed;
+            currentVector = Vector3.up * 0.5f * speed;
             for (int i = 0; i < objectsToRotate.Length; i++)
             {
                 objectsToRotate[i].Rotate(currentVector);
