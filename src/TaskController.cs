@@ -1961,7 +1961,7 @@ public class TaskController : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        Gizmos.color = new Color(255, 0, 0, 128);
+        Gizmos.color = new Color(1f, 0, 0, 0.5f);
         Gizmos.DrawSphere(transform.position, radiuses[ID]);
 
     }
