@@ -795,7 +795,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -806,7 +806,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -817,7 +817,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -828,7 +828,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -839,7 +839,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -850,7 +850,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -861,7 +861,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -872,7 +872,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -883,7 +883,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = infrostructur.ToString();
-                if (infrostructur >= 10)
+                if (infrostructur >= 10 && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {
@@ -929,7 +929,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -940,7 +940,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -951,7 +951,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -962,7 +962,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -973,7 +973,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -984,7 +984,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -995,7 +995,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1006,7 +1006,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1017,7 +1017,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1064,7 +1064,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1075,7 +1075,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1086,7 +1086,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1097,7 +1097,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1108,7 +1108,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1119,7 +1119,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1130,7 +1130,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1141,7 +1141,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1152,7 +1152,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1210,7 +1210,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1221,7 +1221,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1232,7 +1232,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1243,7 +1243,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1254,7 +1254,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1265,7 +1265,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1276,7 +1276,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1287,7 +1287,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1298,7 +1298,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1341,7 +1341,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1352,7 +1352,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1363,7 +1363,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1374,7 +1374,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1385,7 +1385,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1396,7 +1396,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1407,7 +1407,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1418,7 +1418,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1429,7 +1429,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1462,7 +1462,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1473,7 +1473,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1484,7 +1484,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1495,7 +1495,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1506,7 +1506,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1517,7 +1517,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1528,7 +1528,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1539,7 +1539,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1550,7 +1550,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur * 5).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
 
                     if (MissionCompleted != null)
@@ -1624,7 +1624,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1635,7 +1635,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1646,7 +1646,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1657,7 +1657,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1668,7 +1668,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1679,7 +1679,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1690,7 +1690,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1701,7 +1701,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1712,7 +1712,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1770,7 +1770,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (zontik) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && zontik == ItemType.Zontik)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1781,7 +1781,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hezlong) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hezlong == ItemType.Hezlong)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1792,7 +1792,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (lamp) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && lamp == ItemType.Lamp)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1803,7 +1803,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (hudrant) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && hudrant == ItemType.Hudrant)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1814,7 +1814,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (fence) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && fence == ItemType.Fence)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1825,7 +1825,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (klumba) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && klumba == ItemType.Klumba)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1836,7 +1836,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (svetofor) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && svetofor == ItemType.Svetofor)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1847,7 +1847,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (bin) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && bin == ItemType.Bin)
                 {
                     if (MissionCompleted != null)
                     {
@@ -1858,7 +1858,7 @@ public class TaskController : MonoBehaviour
             ItemIncremented += (nadgrob) =>
             {
                 progressText.text = (infrostructur).ToString();
-                if (infrostructur >= kolvo)
+                if (infrostructur >= kolvo && nadgrob == ItemType.Nadgrob)
                 {
                     if (MissionCompleted != null)
                     {

@@ -64,11 +64,14 @@ namespace Game.Tests
         public void LevelOneIsWonByWalkingAlongTheRowOfStreetObjects()
         {
             Play.Level(1);
+            int completions = 0;
+            Task.MissionCompleted += () => completions++;
             Input.SetKey(KeyCode.S, true);                 // backwards from the start, along the row behind it
             for (int f = 0; f < 300 && !Won; f++) EngineLoop.Step();
             Input.SetKey(KeyCode.S, false);
             Assert.True(Won, "street objects: " + Task.progressText.text);
             Assert.Equal("10", Task.progressText.text);
+            Assert.Equal(1, completions);
             Assert.Empty(EngineLoop.Errors);
         }
 
