@@ -1,4 +1,4 @@
-// Issue 10 in "suburbScene": graph walkers on a sidewalk square that crosses the road, path walkers
+// "suburbScene", the people's part: graph walkers on a sidewalk square that crosses the road, path walkers
 // (nav agents, they can be hit, grabbed and eaten) and a simple stroller, each group with its optimiser.
 using UnityEngine;
 using UnityEngine.AI;

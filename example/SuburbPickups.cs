@@ -1,4 +1,4 @@
-// "suburbScene", jobs 8-10: the pickups, zones and attack targets around the player's start (the
+// "suburbScene", the pickups' part: pickups, zones and attack targets around the player's start (the
 // origin, facing +z). Ahead: coin, mushroom, health, ammo. Left: a pedestrian, a bot, a building.
 // Right: a parked car, a cop car, a military car. Behind: the fuel automat, a bench, the quest box
 // and its zone, and a row of street objects. The bodies and moving cars are the traffic's

@@ -1,4 +1,4 @@
-// "suburbScene", police job: bots of the street (ManAI) walking a loop of waypoints west of the start.
+// "suburbScene", the police's part: bots of the street (ManAI) walking a loop of waypoints west of the start.
 // The spawned police, the pools and the spawner are the core's (SuburbScene.cs).
 using UnityEngine;
 using UnityEngine.AI;

@@ -1,4 +1,4 @@
-// "suburbScene": the player, the camera, the controllers and the HUD. The world objects of each job
+// "suburbScene": the player, the camera, the controllers and the HUD. The world objects of each part
 // come from the partial hooks at the end, each written in its own file.
 using System.Collections.Generic;
 using UnityEngine;

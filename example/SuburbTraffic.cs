@@ -1,4 +1,4 @@
-// Issue 10 in "suburbScene": a one-way road loop of waypoints with a traffic light and cars, two
+// "suburbScene", the traffic's part: a one-way road loop of waypoints with a traffic light and cars, two
 // scripted path cars, a row of breakable houses and a movable bin.
 using System;
 using UnityEngine;

@@ -30,7 +30,7 @@ namespace Game.Tests
             finally { Environment.SetEnvironmentVariable(setting, null); }
         }
 
-        // Job 2: the free regime's level list and a level button.
+        // The free regime's level list and a level button.
         [Fact]
         public void FreeRegimeListsTheUnlockedLevelsAndALevelButtonLoadsTheSceneAtThatLevel()
         {
@@ -87,7 +87,7 @@ namespace Game.Tests
             });
         }
 
-        // Job 3: the SDK starts (test suite with test_ads); the first-run fake ad closes by its button and raises InterstitialCompleted.
+        // The SDK starts (test suite with test_ads); the first-run fake ad closes by its button and raises InterstitialCompleted.
         [Fact]
         public void FirstRunShowsTheFakeAdItsCloseButtonRaisesInterstitialCompletedAndTestAdsOpensTheSuite()
         {
@@ -201,7 +201,7 @@ namespace Game.Tests
             return new Uri(dir).AbsoluteUri + "/{0}_{1}.txt";
         }
 
-        // Job 4: the cross-promo banner from a file list; tapping opens its store page and hides it.
+        // The cross-promo banner from a file list; tapping opens its store page and hides it.
         [Fact]
         public void TheBannerShowsAnotherAppFromTheListAndItsTapOpensTheStore()
         {
@@ -238,7 +238,7 @@ namespace Game.Tests
             });
         }
 
-        // Job 5: share and privacy buttons.
+        // Share and privacy buttons.
         [Fact]
         public void ShareAndPrivacyButtonsOpenUrlsBuiltFromTheBundle()
         {
