@@ -227,15 +227,14 @@ public class AI : MonoBehaviour
 	{
 		GameObject result = base.gameObject;
 		GameObject[] array = GameObject.FindGameObjectsWithTag("Node");
-		GameObject[] array2 = array;
 		float num = Mathf.Infinity;
 		Vector3 position = base.transform.position;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < array.Length; i++)
 		{
-			float num2 = Vector3.Distance(array2[i].transform.position, position);
+			float num2 = Vector3.Distance(array[i].transform.position, position);
 			if (num2 < num)
 			{
-				result = array2[i];
+				result = array[i];
 				num = num2;
 			}
 		}
@@ -247,7 +246,6 @@ public class AI : MonoBehaviour
 		randomDistCur = this.randDistNode[UnityEngine.Random.Range(0, this.randDistNode.Length)];
 		// Integer Random.Range(5, 5) yields 5, so the pause is always five seconds.
 		yield return new WaitForSeconds(UnityEngine.Random.Range(5, 5));
-		float num = 1f;
-		speed = num;
+		speed = 1f;
 	}
 }

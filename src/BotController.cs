@@ -105,7 +105,7 @@ public class BotController : MonoBehaviour
             }
             Vector3 ray_start_pos = new Vector3(position_circle.x, _aux_height, position_circle.y) + MainConroller.Instance.player.transform.position;
             Ray ray = new Ray(ray_start_pos, -Vector3.up);
-            Physics.Raycast(ray, out hit, 500f, (int)layer_mask);
+            Physics.Raycast(ray, out hit, 500f, layer_mask);
             correct_ray = hit.collider != null && hit.collider.gameObject.layer == 0;
             correct_circle = false; //Это нужно для того чтобы снова попасть в первый цикл. 
         }

@@ -18,17 +18,13 @@ public class CameraGUI : MonoBehaviour
 	public void Awake()
 	{
 		GameObject[] array = GameObject.FindGameObjectsWithTag("Node");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < array.Length; i++)
 		{
-			GameObject gameObject = array2[i];
 			this.x++;
 		}
 		array = GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] array3 = array;
-		for (int j = 0; j < array3.Length; j++)
+		for (int j = 0; j < array.Length; j++)
 		{
-			GameObject gameObject2 = array3[j];
 			this.y++;
 		}
 	}
@@ -36,20 +32,20 @@ public class CameraGUI : MonoBehaviour
 	{
 		// Seven integer halvings give Screen.width / 128, so on a 1920-pixel-wide screen the
 		// buttons start 15 pixels from the left.
-		if (GUI.Button(new Rect((float)(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2), 5f, 125f, 20f), "Next Scene"))
+		if (GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 5f, 125f, 20f), "Next Scene"))
 		{
 			Application.LoadLevel(this.nextScene);
 		}
 		if (this.stats)
 		{
 			// These buttons serve as labels; clicking them does nothing.
-			if (GUI.Button(new Rect((float)(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2), 35f, 200f, 20f), "# if nodes = " + this.x + string.Empty))
+			if (GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 35f, 200f, 20f), "# if nodes = " + this.x + string.Empty))
 			{
 			}
-			if (GUI.Button(new Rect((float)(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2), 65f, 200f, 20f), "# if AI = " + this.y + string.Empty))
+			if (GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 65f, 200f, 20f), "# if AI = " + this.y + string.Empty))
 			{
 			}
-			if (GUI.Button(new Rect((float)(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2), 95f, 200f, 20f), "Left click to spawn more AI"))
+			if (GUI.Button(new Rect(Screen.width / 2 / 2 / 2 / 2 / 2 / 2 / 2, 95f, 200f, 20f), "Left click to spawn more AI"))
 			{
 			}
 		}

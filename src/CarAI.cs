@@ -136,10 +136,6 @@ public class CarAI : MonoBehaviour
             waitForMove = true;
             StartCoroutine(MoveCar());
         }
-        bool obstacle = false;
-        Vector3 directionRay = transform.TransformDirection(new Vector3(0, 0, 1));
-        Vector3 rayOrigin = transform.position;
-        float rayDistance = 10f;
         if (curNode == null)
         {
             gameObject.SetActive(false);

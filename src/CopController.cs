@@ -233,7 +233,7 @@ public class CopController : MonoBehaviour
 
         if (id + 1 > prefabs.Length) return;
 
-        GameObject obj = Instantiate(prefabs[id]) as GameObject;
+        GameObject obj = Instantiate(prefabs[id]);
 
         obj.transform.position = pos;
         obj.transform.SetParent(gameObject.transform);

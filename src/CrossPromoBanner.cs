@@ -30,11 +30,7 @@ public class CrossPromoBanner : MonoBehaviour
 
         public string GetUrl()
         {
-            string str = string.Empty;
-
-            str = string.Format("market://details?id={0}", bundle);
-
-            return str;
+            return string.Format("market://details?id={0}", bundle);
         }
     }
 

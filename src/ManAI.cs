@@ -127,7 +127,7 @@ public class ManAI : MonoBehaviour
                     agent.Stop();
                 }
                 
-                indicator.value = ((float)healthCurrent / (float)health);
+                indicator.value = ((float)healthCurrent / health);
                 if (healthCurrent <= 0)
                 {
                     Debug.Log("smeeeert!");                                        

@@ -56,7 +56,7 @@ public class MonoPull : MonoBehaviour
 
     PullNode Extend(string key)
     {
-        GameObject newB = Instantiate(aux[key]) as GameObject;
+        GameObject newB = Instantiate(aux[key]);
         newB.transform.SetParent(aux[key].transform.parent);
         PullNode newNode = new PullNode() { obj = newB };
         hash[key].Add(newNode);

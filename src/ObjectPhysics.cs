@@ -334,7 +334,7 @@ public class ObjectPhysics : MonoBehaviour
                             npcGO.GetComponent<Rigidbody>().AddForce(((npcGO.transform.position - transform.position).normalized + Vector3.up / 4) * 10 * PlayerData.attak1lvl);
                             StartCoroutine(ReturnControl());
 
-                            GameObject expGO = Instantiate(explosionPrefab, transform.position+Vector3.down*2, transform.rotation) as GameObject;
+                            Instantiate(explosionPrefab, transform.position+Vector3.down*2, transform.rotation);
 
                         }
 
@@ -357,7 +357,7 @@ public class ObjectPhysics : MonoBehaviour
                             SetGoatRagdoll(true);
                             npcGO.GetComponent<Rigidbody>().AddForce(((npcGO.transform.position - transform.position).normalized + Vector3.up / 4) * 10 * PlayerData.attak2lvl);
                             StartCoroutine(ReturnControl());
-                            GameObject expGO = Instantiate(explosionPrefab, transform.position + Vector3.down * 2, transform.rotation) as GameObject;
+                            Instantiate(explosionPrefab, transform.position + Vector3.down * 2, transform.rotation);
                         }
 
                         
@@ -379,7 +379,7 @@ public class ObjectPhysics : MonoBehaviour
                         {
                             SetGoatRagdoll(true);
                             StartCoroutine(ReturnControl());
-                            GameObject expGO = Instantiate(explosionPrefab, transform.position + Vector3.down * 2, transform.rotation) as GameObject;
+                            Instantiate(explosionPrefab, transform.position + Vector3.down * 2, transform.rotation);
                         }
                         AudioM.PlaySound("shot");
                     }

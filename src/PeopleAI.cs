@@ -272,8 +272,7 @@ public class PeopleAI : MonoBehaviour
 
     private void RandomState()
     {
-        int rand = 0;
-        rand = UnityEngine.Random.Range(0, 3);
+        int rand = UnityEngine.Random.Range(0, 3);
 
         animator.SetInteger("switch", 1);
         agent.SetDestination(points[indexStart]);

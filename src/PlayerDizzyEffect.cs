@@ -3,7 +3,6 @@
  * TurnOnDizzyTimer applies it for a set time, and any HealthPack increment from the task
  * controller ends it. Components are cached in Awake, before Start subscribes.
  */
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -28,7 +27,7 @@ public class PlayerDizzyEffect : MonoBehaviour
 	}
 	private void Start()
 	{
-		MainConroller.Instance.taskController.ItemIncremented += new Action<ItemType>(this.HealthPackOffsDizzy);
+		MainConroller.Instance.taskController.ItemIncremented += this.HealthPackOffsDizzy;
 	}
 	private void HealthPackOffsDizzy(ItemType obj)
 	{
