@@ -26,7 +26,7 @@ public class AI : MonoBehaviour
 
 	public string Run;
 
-	private Transform trTrain4;
+	private Transform exitTransform;
 
 	public float speed;
 
@@ -92,7 +92,7 @@ public class AI : MonoBehaviour
 		}
 		tempPos = base.transform.position;
 		myTr = base.transform;
-		trTrain4 = exitObj != null ? exitObj.transform : null;
+		exitTransform = exitObj != null ? exitObj.transform : null;
 		exit = false;
 		if (tempNode == null)
 		{
@@ -166,7 +166,7 @@ public class AI : MonoBehaviour
 			{
 				myTr.Translate(Vector3.forward * speed * Time.deltaTime);
 			}
-			else if (Vector3.Distance(myTr.position, trTrain4.position) < distMoveToS)
+			else if (Vector3.Distance(myTr.position, exitTransform.position) < distMoveToS)
 			{
 				animator.speed = 1f;
 				speed = 2f;
@@ -206,9 +206,9 @@ public class AI : MonoBehaviour
 	/// </summary>
 	public GameObject FindNewNode()
 	{
-		int num = 10;
+		int maxTry = 10;
 		possibleNodes = curNode.GetComponent<Waypoint>().possibleNodes;
-		while (newNode == null && num-- > 0)
+		while (newNode == null && maxTry-- > 0)
 		{
 			newNode = possibleNodes[UnityEngine.Random.Range(0, possibleNodes.Length)];
 			if (dontBackTrack && newNode == preNode)
@@ -226,16 +226,16 @@ public class AI : MonoBehaviour
 	public GameObject FindStartNode()
 	{
 		GameObject result = base.gameObject;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Node");
-		float num = Mathf.Infinity;
+		GameObject[] nodes = GameObject.FindGameObjectsWithTag("Node");
+		float minDist = Mathf.Infinity;
 		Vector3 position = base.transform.position;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < nodes.Length; i++)
 		{
-			float num2 = Vector3.Distance(array[i].transform.position, position);
-			if (num2 < num)
+			float dist = Vector3.Distance(nodes[i].transform.position, position);
+			if (dist < minDist)
 			{
-				result = array[i];
-				num = num2;
+				result = nodes[i];
+				minDist = dist;
 			}
 		}
 		return result;

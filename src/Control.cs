@@ -342,10 +342,10 @@ public class Control : MonoBehaviour {
 
     #region AddScore
 
-    public static void AddScore(int aH)
+    public static void AddScore(int amount)
     {
 
-        score += aH;
+        score += amount;
 
         control.coinsText.text = score.ToString();
 

@@ -118,13 +118,13 @@ public class CrossPromoBanner : MonoBehaviour
     {
         tempBase = new List<CrossGame>();
         
-        string[] temp1 = _txtFile.Split(new string[] { "\r", "\n" }, System.StringSplitOptions.None);
-        for (int i = 0; i < temp1.Length; i++)
+        string[] lines = _txtFile.Split(new string[] { "\r", "\n" }, System.StringSplitOptions.None);
+        for (int i = 0; i < lines.Length; i++)
         {
-            if (temp1[i] != string.Empty)
+            if (lines[i] != string.Empty)
             {
-                string[] temp = temp1[i].Split(new char[] { ';', ',' });
-                tempBase.Add(new CrossGame(temp[0], temp[1], temp.Length > 2 ? temp[2] : string.Empty));
+                string[] fields = lines[i].Split(new char[] { ';', ',' });
+                tempBase.Add(new CrossGame(fields[0], fields[1], fields.Length > 2 ? fields[2] : string.Empty));
             }
         }
 

@@ -101,7 +101,7 @@ public class GMHZ_Show : MonoBehaviour
 
     static void InitializeIncentivized()
     {
-        HZIncentivizedAd.AdDisplayListener ca = (adState, adTag) =>
+        HZIncentivizedAd.AdDisplayListener listener = (adState, adTag) =>
         {
             // Only the complete and incomplete results reach subscribers; all other states are
             // dropped.
@@ -120,12 +120,12 @@ public class GMHZ_Show : MonoBehaviour
                 }
             }
         };
-        HZIncentivizedAd.SetDisplayListener(ca);
+        HZIncentivizedAd.SetDisplayListener(listener);
     }
 
     void InitializeInterstitial()
     {
-        HZInterstitialAd.AdDisplayListener ca = (adState, adTag) =>
+        HZInterstitialAd.AdDisplayListener listener = (adState, adTag) =>
         {
             if (adState.Equals("show"))
             {
@@ -144,7 +144,7 @@ public class GMHZ_Show : MonoBehaviour
             if (adState.Equals("audio_starting")) { }
             if (adState.Equals("audio_finished")) { }
         };
-        HZInterstitialAd.SetDisplayListener(ca);
+        HZInterstitialAd.SetDisplayListener(listener);
     }
 
     void OnEnable()

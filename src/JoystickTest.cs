@@ -40,7 +40,7 @@ public class JoystickTest : MonoBehaviour {
 			return joy.speed + new Vector2((Input.GetKey(KeyCode.D) ? 1 : 0) - (Input.GetKey(KeyCode.A) ? 1 : 0), (Input.GetKey(KeyCode.W) ? 1 : 0) - (Input.GetKey(KeyCode.S) ? 1 : 0));
 		}
 
-		return new Vector2(0, 0);
+		return Vector2.zero;
 	}
 
 

@@ -50,13 +50,13 @@ public class MenuController : MonoBehaviour
 
     public void OpenLevels()
     {        
-        int a = 0;
+        int openedCount = 0;
         if (openAllLevels == true)
-            a = 30;
+            openedCount = 30;
         else
-            a = PlayerData.highestLevel;
+            openedCount = PlayerData.highestLevel;
 
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < openedCount; i++)
         {
             lvl_buttons[i].interactable = true;
             lvl_buttons[i].GetComponent<Image>().sprite = lvl_completed;

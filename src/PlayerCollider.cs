@@ -89,9 +89,9 @@ public class PlayerCollider : MonoBehaviour
 				// Static props get a Rigidbody on first hit so their velocity can be set.
 				other.gameObject.AddComponent<Rigidbody>();
 			}
-			Vector3 position = other.transform.position - base.transform.position;
+			Vector3 offset = other.transform.position - base.transform.position;
 			// Velocity points away from the player at pushPower units per second, 2 by default.
-			Vector3 velocity = position.normalized * this.pushPower;
+			Vector3 velocity = offset.normalized * this.pushPower;
 			other.GetComponent<Rigidbody>().velocity = velocity;
 			this.hittedItem = other.gameObject.GetComponent<ItemInfo>();
 			this.objphys.AddScores(this.hittedItem);

@@ -896,7 +896,7 @@ public class TaskController : MonoBehaviour
 
         else if (PlayerData.missionLevel == 2)
         {
-            ItemIncremented += (fhdfsdf) =>
+            ItemIncremented += (Building) =>
             {
                 progressText.text = CurrentBuilding.ToString();
                 Debug.Log(CurrentBuilding);

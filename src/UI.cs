@@ -19,12 +19,12 @@ public class UI : MonoBehaviour
         TouchPad = false;
     }
 
-    public static void ButtonPick(Camera GUICam, int u0)
+    public static void ButtonPick(Camera GUICam, int mode)
     {
 
         if (TouchPad == true)
         {
-            if (u0 == 0)
+            if (mode == 0)
             {
                 foreach (Touch touch in Input.touches)
                 {
@@ -64,7 +64,7 @@ public class UI : MonoBehaviour
         }
         else
         {
-            if(u0 == 0) {
+            if(mode == 0) {
                 if (Input.GetMouseButton(0))
                 {
 

@@ -52,13 +52,13 @@ public class Waypoint : MonoBehaviour
 		}
 		if (!this.manual)
 		{
-			Vector3 vector = base.transform.TransformDirection(Vector3.forward);
-			Vector3 vector2 = base.transform.TransformDirection(Vector3.right);
-			Vector3 vector3 = base.transform.TransformDirection(Vector3.up);
+			Vector3 forward = base.transform.TransformDirection(Vector3.forward);
+			Vector3 right = base.transform.TransformDirection(Vector3.right);
+			Vector3 up = base.transform.TransformDirection(Vector3.up);
 			RaycastHit raycastHit = default(RaycastHit);
 			// Raycast reports only the first collider hit, so any non-Node collider in between
 			// blocks the link.
-			if (Physics.Raycast(base.transform.position, vector, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
+			if (Physics.Raycast(base.transform.position, forward, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
 			{
 				Debug.DrawLine(base.transform.position, raycastHit.point, Color.red);
 				// Rays only overwrite slots that already exist. The array length set in the
@@ -69,7 +69,7 @@ public class Waypoint : MonoBehaviour
 					this.possibleNodes[0] = raycastHit.transform.gameObject;
 				}
 			}
-			if (Physics.Raycast(base.transform.position, -vector, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
+			if (Physics.Raycast(base.transform.position, -forward, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
 			{
 				Debug.DrawLine(base.transform.position, raycastHit.point, Color.red);
 				if (this.possibleNodes.Length > 1)
@@ -77,7 +77,7 @@ public class Waypoint : MonoBehaviour
 					this.possibleNodes[1] = raycastHit.transform.gameObject;
 				}
 			}
-			if (Physics.Raycast(base.transform.position, vector2, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
+			if (Physics.Raycast(base.transform.position, right, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
 			{
 				Debug.DrawLine(base.transform.position, raycastHit.point, Color.red);
 				if (this.possibleNodes.Length > 2)
@@ -85,7 +85,7 @@ public class Waypoint : MonoBehaviour
 					this.possibleNodes[2] = raycastHit.transform.gameObject;
 				}
 			}
-			if (Physics.Raycast(base.transform.position, -vector2, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
+			if (Physics.Raycast(base.transform.position, -right, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
 			{
 				Debug.DrawLine(base.transform.position, raycastHit.point, Color.red);
 				if (this.possibleNodes.Length > 3)
@@ -95,7 +95,7 @@ public class Waypoint : MonoBehaviour
 			}
 			if (this.VertNode)
 			{
-				if (Physics.Raycast(base.transform.position, vector3, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
+				if (Physics.Raycast(base.transform.position, up, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
 				{
 					Debug.DrawLine(base.transform.position, raycastHit.point, Color.red);
 					if (this.possibleNodes.Length > 4)
@@ -103,7 +103,7 @@ public class Waypoint : MonoBehaviour
 						this.possibleNodes[4] = raycastHit.transform.gameObject;
 					}
 				}
-				if (Physics.Raycast(base.transform.position, -vector3, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
+				if (Physics.Raycast(base.transform.position, -up, out raycastHit, this.searchRange) && raycastHit.transform.gameObject.tag == "Node")
 				{
 					Debug.DrawLine(base.transform.position, raycastHit.point, Color.red);
 					if (this.possibleNodes.Length > 5)
