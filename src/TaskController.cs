@@ -314,7 +314,7 @@ public class TaskController : MonoBehaviour
         }
     }
 
-    public int Currentlamp
+    public int CurrentLamp
     {
         get
         {
@@ -2046,7 +2046,7 @@ public class TaskController : MonoBehaviour
                 break;
             case ItemType.Lamp:
                 infrostructur++;
-                Currentlamp++;
+                CurrentLamp++;
                 break;
             case ItemType.Zontik:
                 infrostructur++;
